@@ -1,0 +1,1363 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Security;
+
+internal unsafe partial class Module1
+{
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int fclose(_iobuf* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* getenv(sbyte* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint strtoul(sbyte* p0, sbyte** p1, int p2);
+
+  [DllImport("msvcrt.dll", EntryPoint = "strrchr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* crt_strrchr(sbyte* p0, int p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern _iobuf* fopen(sbyte* p0, sbyte* p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* strtok(sbyte* p0, sbyte* p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* fgets(sbyte* p0, int p1, _iobuf* p2);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* strncpy(sbyte* p0, sbyte* p1, uint p2);
+
+  [DllImport("msvcrt.dll", EntryPoint = "strchr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* crt_strchr(sbyte* p0, int p1);
+
+  [DllImport("msvcrt.dll", EntryPoint = "strstr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* crt_strstr(sbyte* p0, sbyte* p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int strncmp(sbyte* p0, sbyte* p1, uint p2);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int _strnicmp(sbyte* p0, sbyte* p1, uint p2);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int feof(_iobuf* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern long _time64(long* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int fseek(_iobuf* p0, int p1, int p2);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int islower(int p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint GetModuleFileNameA(HINSTANCE__* p0, sbyte* p1, uint p2);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int toupper(int p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint fwrite(void* p0, uint p1, uint p2, _iobuf* p3);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void srand(uint p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int SetCurrentDirectoryA(sbyte* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int rand();
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint fread(void* p0, uint p1, uint p2, _iobuf* p3);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int TerminateThread(void* p0, uint p1);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint WaitForSingleObject(void* p0, uint p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* malloc(uint p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void free(void* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int CloseHandle(void* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int ReleaseMutex(void* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint GetCurrentThreadId();
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int ftell(_iobuf* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* CreateEventW(_SECURITY_ATTRIBUTES* p0, int p1, int p2, char* p3);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern HINSTANCE__* LoadLibraryA(sbyte* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int ResetEvent(void* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void _sleep(uint p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int SetEvent(void* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int FreeLibrary(HINSTANCE__* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* CreateMutexW(_SECURITY_ATTRIBUTES* p0, int p1, char* p2);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* CreateFileA(sbyte* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int clock();
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* CreateFileW(char* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void Sleep(uint p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int fgetc(_iobuf* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int fputc(int p0, _iobuf* p1);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* usb_strerror();
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_control_msg(usb_dev_handle* p0, int p1, int p2, int p3, int p4, sbyte* p5, int p6, int p7);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_bulk_read(usb_dev_handle* p0, int p1, sbyte* p2, int p3, int p4);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern usb_bus* usb_get_busses();
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_find_devices();
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_close(usb_dev_handle* p0);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_get_string_simple(usb_dev_handle* p0, int p1, sbyte* p2, uint p3);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_clear_halt(usb_dev_handle* p0, uint p1);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_claim_interface(usb_dev_handle* p0, int p1);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_set_configuration(usb_dev_handle* p0, int p1);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_bulk_write(usb_dev_handle* p0, int p1, sbyte* p2, int p3, int p4);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern usb_dev_handle* usb_open(usb_device* p0);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_find_busses();
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void usb_set_debug(int p0);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_release_interface(usb_dev_handle* p0, int p1);
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void usb_init();
+
+  [DllImport("libusb0.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int usb_get_string(usb_dev_handle* p0, int p1, int p2, sbyte* p3, uint p4);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int GetVolumeInformationW(char* p0, char* p1, uint p2, uint* p3, uint* p4, uint* p5, char* p6, uint p7);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern tm* _localtime64(long* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int system(sbyte* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern sbyte* _strlwr(sbyte* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int atoi(sbyte* p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int fputs(sbyte* p0, _iobuf* p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int isspace(int p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* @new(uint p0);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void exit(int p0);
+
+  [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern HMENU__* GetSystemMenu(HWND__* p0, int p1);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern char* wcstok(char* p0, char* p1);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int CancelIo(void* p0);
+
+  [DllImport("shell32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern HINSTANCE__* ShellExecuteW(HWND__* p0, char* p1, char* p2, char* p3, char* p4, int p5);
+
+  [DllImport("version.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int GetFileVersionInfoA(sbyte* p0, uint p1, uint p2, void* p3);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void delete(void* p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int AttachConsole(uint p0);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int WritePrivateProfileStringW(char* p0, char* p1, char* p2, char* p3);
+
+  [DllImport("msvcrt.dll", EntryPoint = "wcsrchr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern char* crt_wcsrchr(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
+
+  [DllImport("version.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int VerQueryValueW(void* p0, char* p1, void** p2, uint* p3);
+
+  [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int AppendMenuW(HMENU__* p0, uint p1, uint p2, char* p3);
+
+  [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int wcstol(char* p0, char** p1, int p2);
+
+  [DllImport("version.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint GetFileVersionInfoSizeA(sbyte* p0, uint* p1);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int FreeConsole();
+
+  [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern void* RegisterDeviceNotificationW(void* p0, void* p1, uint p2);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern uint GetPrivateProfileStringW(char* p0, char* p1, char* p2, char* p3, uint p4, char* p5);
+
+  [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern int AllocConsole();
+
+  [DllImport("msvcrt.dll", EntryPoint = "wcschr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+  [SuppressUnmanagedCodeSecurity]
+  public static extern char* crt_wcschr(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
+
+  internal static sbyte* strchr(sbyte* _Str, int _Ch)
+  {
+    return crt_strchr(_Str, _Ch);
+  }
+
+  internal static sbyte* strrchr(sbyte* _Str, int _Ch)
+  {
+    return crt_strrchr(_Str, _Ch);
+  }
+
+  internal static sbyte* strstr(sbyte* _Str, sbyte* _SubStr)
+  {
+    return crt_strstr(_Str, _SubStr);
+  }
+
+  internal static int BRALANIA_Get_GPIO(int dev_idx, ushort gpio_id, byte* state)
+  {
+    gpio_config(dev_idx, gpio_id);
+    return gpio_query_line(dev_idx, gpio_id, state);
+  }
+
+  internal static int BRALANIA_Init()
+  {
+    var num = 0;
+    num |= BRALANIA_Chip_Init();
+    return BRALANIA_Log_Init() | num;
+  }
+
+  internal static int BRALANIA_Chip_Setup_Address(bralania_memory_map_s* memory)
+  {
+    var val = (uint)*((int*)memory + 2);
+    *((int*)memory + 3) = (int)(val + BRALANIA_Get_DRAM_SIZE()) - 1;
+    *((int*)memory + 4) = (int)val;
+    *((int*)memory + 5) = (int)val + 655360;
+    var val2 = val + 1048576u;
+    *((int*)memory + 6) = (int)val2;
+    *((int*)memory + 7) = (int)val2;
+    return 0;
+  }
+
+  internal static _bralania_chip_t* BRALANIA_Chip_Get_Current()
+  {
+    return bralania_chip_current;
+  }
+
+  internal static int BRALANIA_Chip_Set_Current(_bralania_chip_t* chip)
+  {
+    if (chip != null)
+    {
+      bralania_chip_current = chip;
+      return 0;
+    }
+
+    return -1;
+  }
+
+  internal static uint BRALANIA_Log_Get_Level()
+  {
+    return bralania_debug_level;
+  }
+
+  internal static int BRALANIA_Log_Deinit()
+  {
+    return BRALANIA_OS_Release_Mutex(bralania_msg_mutex);
+  }
+
+  internal static long time_main(long* _Time)
+  {
+    return _time64(_Time);
+  }
+
+  internal static sbyte* strupr(sbyte* str)
+  {
+    var ptr = str;
+    if (*str != 0)
+    {
+      do
+      {
+        if (islower(*ptr) != 0)
+        {
+          *ptr = (sbyte)toupper(*ptr);
+        }
+
+        ptr = (sbyte*)((nint)ptr + 1);
+      } while (*ptr != 0);
+    }
+
+    return str;
+  }
+
+  internal static bralania_main* bralania_main_construct(bralania_main* main)
+  {
+    *((int*)main + 441) = 0;
+    *((int*)main + 442) = 0;
+    *((int*)main + 443) = 0;
+    *((int*)main + 444) = 0;
+    *((int*)main + 62) = 0;
+    *((int*)main + 63) = 0;
+    *((int*)main + 64) = 0;
+    *((int*)main + 69) = 0;
+    *(int*)main = 0;
+    *((int*)main + 1) = 0;
+    *((int*)main + 2) = 0;
+    *((int*)main + 3) = 0;
+    *((int*)main + 4) = 0;
+    *((int*)main + 5) = 0;
+    *((int*)main + 6) = 0;
+    *((int*)main + 7) = 0;
+    *((int*)main + 8) = 0;
+    *((int*)main + 9) = 0;
+    *((int*)main + 10) = 0;
+    *((int*)main + 11) = 0;
+    *((int*)main + 12) = 0;
+    *((int*)main + 13) = 0;
+    *((int*)main + 14) = 0;
+    *((int*)main + 15) = 0;
+    *((int*)main + 16) = 0;
+    *((int*)main + 17) = 0;
+    *((int*)main + 18) = 0;
+    *((int*)main + 19) = 0;
+    return main;
+  }
+
+  internal static void bralania_main_destruct(bralania_main* main)
+  {
+    TerminateThread((void*)*((int*)main + 441), 0u);
+    TerminateThread((void*)*((int*)main + 443), 0u);
+    TerminateThread((void*)*((int*)main + 444), 0u);
+    if (*((int*)main + 26) != 0)
+    {
+      acl(main);
+    }
+
+    acy(main, 1);
+  }
+
+  internal static int bralania_main_init_program_path(bralania_main* main)
+  {
+    var num = (sbyte*)((nint)main + 1780);
+    GetModuleFileNameA(null, num, 260u);
+    var result = num;
+    var programPath = (sbyte*)((nint)main + 2040);
+    sbyte num3;
+    do
+    {
+      num3 = *result;
+      *(programPath + (result - num)) = num3;
+      result = (sbyte*)((nint)result + 1);
+    } while (num3 != 0);
+
+    var ptr = crt_strrchr(programPath, 92);
+    if (ptr == null)
+    {
+      return -1;
+    }
+
+    *ptr = 0;
+    SetCurrentDirectoryA(programPath);
+    BRALANIA_Set_Program_Path(programPath);
+    return 0;
+  }
+
+  internal static sbyte* bralania_main_get_program_path(bralania_main* main)
+  {
+    return (sbyte*)((nint)main + 2040);
+  }
+
+  internal static int bralania_main_get_state(bralania_main* main)
+  {
+    return *((int*)main + 26);
+  }
+
+  internal static int bralania_main_set_boot_type(bralania_main* main, int boot_type)
+  {
+    *((int*)main + 23) = boot_type;
+    return 0;
+  }
+
+  internal static uint bralania_main_get_memtest_arg1(bralania_main* main)
+  {
+    abg(main);
+    return (uint)*((int*)main + 70);
+  }
+
+  internal static uint bralania_main_get_memtest_arg2(bralania_main* main)
+  {
+    abg(main);
+    return (uint)*((int*)main + 71);
+  }
+
+  internal static uint bralania_main_get_memtest_arg3(bralania_main* main)
+  {
+    abg(main);
+    return (uint)*((int*)main + 72);
+  }
+
+  internal static uint bralania_main_get_memtest_arg4(bralania_main* main)
+  {
+    abg(main);
+    return (uint)*((int*)main + 73);
+  }
+
+  internal static uint bralania_main_get_memtest_arg5(bralania_main* main)
+  {
+    abg(main);
+    return (uint)*((int*)main + 74);
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static bool bralania_main_get_flag(bralania_main* main)
+  {
+    return *((byte*)main + 260) != 0;
+  }
+
+  internal static int bralania_main_get_boot_type(bralania_main* main)
+  {
+    return *((int*)main + 23);
+  }
+
+  internal static int bralania_main_get_option1(bralania_main* main)
+  {
+    return *((int*)main + 24);
+  }
+
+  internal static int bralania_main_get_option2(bralania_main* main)
+  {
+    return *((int*)main + 25);
+  }
+
+  internal static int bralania_main_get_option3(bralania_main* main)
+  {
+    return *((int*)main + 66);
+  }
+
+  internal static void bralania_main_wait_threads(bralania_main* main)
+  {
+    WaitForSingleObject((void*)*((int*)main + 444), uint.MaxValue);
+    WaitForSingleObject((void*)*((int*)main + 443), uint.MaxValue);
+  }
+
+  internal static int bralania_main_reconnect(bralania_main* main)
+  {
+    if (*((int*)main + 26) != 0)
+    {
+      acl(main);
+    }
+
+    return ack(main);
+  }
+
+  internal static int bralania_main_connect(bralania_main* main)
+  {
+    if (*((int*)main + 26) != 0)
+    {
+      return 0;
+    }
+
+    return ack(main);
+  }
+
+  internal static void bralania_main_write_memory(bralania_main* main)
+  {
+    if (*((int*)main + 26) != 0 || ack(main) == 0)
+    {
+      abg(main);
+      var num = 0;
+      do
+      {
+        if (BRALANIA_USB_Dev_Valid(num) != 0)
+        {
+          BRALANIA_USB_Dev_Bind_Task(num);
+          BRALANIA_USB_Memory_Write(num, (uint)*((int*)main + 75), (uint)*((int*)main + 76));
+        }
+
+        num++;
+      } while (num < 32);
+    }
+  }
+
+  internal static int bralania_main_find_board(bralania_main* main, sbyte* brd)
+  {
+    var result = 0;
+    for (var i = 0; i < BRALANIA_Get_Board_Count(); i++)
+    {
+      var ptr = brd;
+      var ptr2 = BRALANIA_Get_Board_Name((uint)i);
+      var num = *ptr2;
+      var num2 = *ptr;
+      if (num >= num2)
+      {
+        while (num <= num2)
+        {
+          if (num == 0)
+          {
+            return i;
+          }
+
+          ptr2 = (sbyte*)((nint)ptr2 + 1);
+          ptr = (sbyte*)((nint)ptr + 1);
+          num = *ptr2;
+          num2 = *ptr;
+          if (num < num2)
+          {
+            break;
+          }
+        }
+      }
+    }
+
+    return result;
+  }
+
+  internal static int bralania_main_find_dramset(bralania_main* main, int board_idx, int fq)
+  {
+    var result = 0;
+    for (var i = 0; i < BRALANIA_Get_DRAMSet_Count((uint)board_idx); i++)
+    {
+      if (BRALANIA_Get_DRAMSet_Frequency((uint)board_idx, (uint)i) == fq)
+      {
+        result = i;
+        break;
+      }
+    }
+
+    return result;
+  }
+
+  internal static int bralania_main_set_dramset(bralania_main* main, int board_idx, int set_idx)
+  {
+    BRALANIA_Set_DRAMSet((uint)set_idx);
+    *((int*)main + 21) = BRALANIA_Get_DRAMSet_Frequency((uint)board_idx, (uint)set_idx);
+    return 0;
+  }
+
+  internal static int bralania_main_find_pllset(bralania_main* main, int board_idx, int fq)
+  {
+    var result = 0;
+    for (var i = 0; i < BRALANIA_Get_PLLSet_Count((uint)board_idx); i++)
+    {
+      if (BRALANIA_Get_PLLSet_Frequency((uint)board_idx, (uint)i) == fq)
+      {
+        result = i;
+      }
+    }
+
+    return result;
+  }
+
+  internal static int bralania_main_set_pllset(bralania_main* main, int board_idx, int set_idx)
+  {
+    BRALANIA_Set_PLLSet((uint)set_idx);
+    return 0;
+  }
+
+  internal static uint* BRALANIA_Memory_Alloc(uint size)
+  {
+    return (uint*)malloc(size);
+  }
+
+  internal static void BRALANIA_Memory_Free(uint* address)
+  {
+    free(address);
+  }
+
+  internal static void BRALANIA_Sleep(uint milliseconds)
+  {
+    _sleep(milliseconds);
+  }
+
+  internal static uint BRALANIA_OS_Get_Task_ID()
+  {
+    return GetCurrentThreadId();
+  }
+
+  internal static void BRALANIA_OS_Delete_Mutex(void* handle)
+  {
+    if (handle != null)
+    {
+      CloseHandle(handle);
+    }
+  }
+
+  internal static bralania_wait_t BRALANIA_OS_Wait_Mutex(void* handle, uint timeout_ms)
+  {
+    var num = WaitForSingleObject(handle, timeout_ms);
+    return num switch
+    {
+      0u => (bralania_wait_t)0,
+      128u => (bralania_wait_t)1,
+      _ => num != 258 ? (bralania_wait_t)3 : (bralania_wait_t)2,
+    };
+  }
+
+  internal static int BRALANIA_OS_Release_Mutex(void* handle)
+  {
+    var num = -1;
+    if (handle != null)
+    {
+      num = ReleaseMutex(handle);
+      if (num != 0)
+      {
+        return 0;
+      }
+    }
+
+    return num;
+  }
+
+  internal static void BRALANIA_OS_Delete_Event(void* handle)
+  {
+    if (handle != null)
+    {
+      CloseHandle(handle);
+    }
+  }
+
+  internal static bralania_wait_t BRALANIA_OS_Wait_Event(void** handle, uint timeout_ms)
+  {
+    var num = WaitForSingleObject(*(void**)handle, timeout_ms);
+    return num switch
+    {
+      0u => (bralania_wait_t)0,
+      128u => (bralania_wait_t)1,
+      _ => num != 258 ? (bralania_wait_t)3 : (bralania_wait_t)2,
+    };
+  }
+
+  internal static int BRALANIA_OS_Set_Event(void** handle)
+  {
+    var num = -1;
+    var ptr = *(void**)handle;
+    if (ptr != null)
+    {
+      num = SetEvent(ptr);
+      if (num != 0)
+      {
+        return 0;
+      }
+    }
+
+    return num;
+  }
+
+  internal static int BRALANIA_OS_Clear_Event(void** handle)
+  {
+    var num = -1;
+    var ptr = *(void**)handle;
+    if (ptr != null)
+    {
+      num = ResetEvent(ptr);
+      if (num != 0)
+      {
+        return 0;
+      }
+    }
+
+    return num;
+  }
+
+  internal static uint BRALANIA_Get_PLL_Scaler_Post(uint arch_ver, uint core_freq, uint dram_freq)
+  {
+    var pLL_Scaler = BRALANIA_Get_PLL_Scaler(arch_ver, core_freq, dram_freq);
+    if (pLL_Scaler != null)
+    {
+      return (uint)*((int*)pLL_Scaler + 4);
+    }
+
+    return 0u;
+  }
+
+  internal static void* DetectUSBProcess(void* prt)
+  {
+    return null;
+  }
+
+  internal static void* CalculateTime(void* prt)
+  {
+    var num = 1000;
+    while (bralania_main_get_state((bralania_main*)prt) == 1 || bralania_main_get_state((bralania_main*)prt) == 2)
+    {
+      Sleep(10u);
+      var num2 = num;
+      num--;
+      if (num2 < 0)
+      {
+        break;
+      }
+    }
+
+    var num3 = 0f;
+    var num4 = clock();
+    if (bralania_main_get_state((bralania_main*)prt) != 1)
+    {
+      while (bralania_main_get_state((bralania_main*)prt) != 2)
+      {
+        num3 = (float)((clock() - num4) / 1000.0);
+        abc((bralania_main*)prt, (int)num3);
+        Sleep(1000u);
+        if (bralania_main_get_state((bralania_main*)prt) == 1)
+        {
+          break;
+        }
+      }
+    }
+
+    return null;
+  }
+
+  internal static void* ReinitProcess(void* prt)
+  {
+    if (bralania_main_get_state((bralania_main*)prt) != 1)
+    {
+      while (bralania_main_get_state((bralania_main*)prt) != 2)
+      {
+        BRALANIA_USB_Dev_Try_Scan();
+        if (bralania_main_get_state((bralania_main*)prt) == 1)
+        {
+          break;
+        }
+      }
+    }
+
+    return null;
+  }
+
+  internal static void* DownloadProcessDevice(void* prt)
+  {
+    var num = (_boot_type_t)(*(int*)prt);
+    var num2 = (uint)*((int*)prt + 1);
+    var num3 = *((int*)prt + 2);
+    var ptr = (bralania_main*)*((int*)prt + 4);
+    abe(ptr, num3, 3);
+    BRALANIA_USB_Dev_Bind_Task(num3);
+    var num4 = BRALANIA_USB_Download(num3, num, num2);
+    if (num4 == 0 && num == (_boot_type_t)1)
+    {
+      serial_number += serial_increase_step;
+      if ((num2 & 4) != 0)
+      {
+        num4 = BRALANIA_USB_Check_FWPROG(num3);
+        if ((num2 & 8) != 0)
+        {
+          var s = BRALANIA_Get_FWPROG_Result_String();
+          if (s != null)
+          {
+            abd(ptr, s);
+          }
+        }
+      }
+    }
+
+    *((int*)prt + 3) = num4;
+    var dev_sta = (dusb_state_t)((num4 == 0) ? 1 : 2);
+    abe(ptr, *((int*)prt + 2), (int)dev_sta);
+    return null;
+  }
+
+  internal static void* MemTestProcess(void* prt)
+  {
+    aba((bralania_main*)prt, 4);
+    uint num = bralania_main_get_memtest_arg1((bralania_main*)prt);
+    var num2 = bralania_main_get_memtest_arg2((bralania_main*)prt);
+    var num3 = bralania_main_get_memtest_arg3((bralania_main*)prt);
+    var num4 = bralania_main_get_memtest_arg4((bralania_main*)prt);
+    var num5 = bralania_main_get_memtest_arg5((bralania_main*)prt);
+    var num6 = 0;
+    var num7 = 0;
+    do
+    {
+      if (BRALANIA_USB_Dev_Valid(num6) != 0)
+      {
+        BRALANIA_USB_Dev_Bind_Task(num6);
+        num7 = BRALANIA_Test_Memory(num6, num, num2, num3, num4, num5);
+      }
+
+      num6++;
+    } while (num6 < 32);
+
+    acf((bralania_main*)prt);
+    int num9;
+    if (num7 != 0)
+    {
+      num9 = 2;
+    }
+    else
+    {
+      num9 = 1;
+    }
+
+    var dev_sta = (dusb_state_t)num9;
+    aba((bralania_main*)prt, (int)dev_sta);
+    return null;
+  }
+
+  internal static int readline(sbyte* str, _iobuf* pf)
+  {
+    var c = (sbyte)fgetc(pf);
+    var num = 0;
+    if (c != 10)
+    {
+      while (c != -1)
+      {
+        *(sbyte*)((int)str + num) = c;
+        num++;
+        c = (sbyte)fgetc(pf);
+        if (c == 10)
+        {
+          break;
+        }
+      }
+    }
+
+    *(sbyte*)((int)str + num) = 0;
+    if (num == 0)
+    {
+      var num2 = -1;
+      if (c != -1)
+      {
+        num2 = ~num2;
+      }
+
+      return num2;
+    }
+
+    return num - 1;
+  }
+
+  internal static uint getval(sbyte* str)
+  {
+    var def = root_def;
+    if (def != null)
+    {
+      while (crt_strstr(str, (sbyte*)def) == null)
+      {
+        def = (def_s*)*(int*)((nint)def + 56);
+        if (def == null)
+        {
+          return strtoul(str, null, 0);
+        }
+      }
+
+      return (uint)*((int*)def + 13);
+    }
+
+    return strtoul(str, null, 0);
+  }
+
+  internal static void freeRoot()
+  {
+    var def = root_def;
+    if (def != null)
+    {
+      do
+      {
+        var def2 = def;
+        def = (def_s*)*(int*)((nint)def + 56);
+        free(def2);
+      } while (def != null);
+    }
+
+    root_def = null;
+    var @struct = root_struct;
+    if (@struct != null)
+    {
+      do
+      {
+        var struct2 = @struct;
+        @struct = (struct_s*)*(int*)((nint)@struct + 60);
+        free(struct2);
+      } while (@struct != null);
+    }
+
+    root_struct = null;
+  }
+
+  internal static int BRALANIA_USB_Vendor_Request(void* handle, int direction_in, byte request, ushort value, ushort index, uint* buffer, uint buffer_length)
+  {
+    if (handle == null)
+    {
+      return -1;
+    }
+
+    var num = usb_control_msg((usb_dev_handle*)handle, direction_in << 7 | 64, request, value, index, (sbyte*)buffer, (int)buffer_length, 5000);
+    int result;
+    if (num >= 0)
+    {
+      result = 0;
+    }
+    else
+    {
+      result = num;
+    }
+
+    return result;
+  }
+
+  internal static void BRALANIA_USB_Deconfigure(usb_dev_handle* udev)
+  {
+    if (udev != null)
+    {
+      usb_release_interface(udev, 0);
+      usb_close(udev);
+    }
+  }
+
+  internal static tm* localtime_usb(long* _Time)
+  {
+    return _localtime64(_Time);
+  }
+
+  internal static long time_usb(long* _Time)
+  {
+    return _time64(_Time);
+  }
+
+  internal static void BRALANIA_USB_Deinit()
+  {
+    BRALANIA_USB_Dev_Deinit();
+  }
+
+  internal static int BRALANIA_USB_Memory_Write(int dev_idx, uint address, uint data)
+  {
+    if (dev_idx < 0)
+    {
+      return -1;
+    }
+
+    var pHandle = BRALANIA_USB_Dev_Get_Handle(dev_idx);
+    var num = BRALANIA_USB_Dev_Get_State(dev_idx);
+    if (num != 0)
+    {
+      if (num != (_bralania_state)1)
+      {
+        return -1;
+      }
+
+      return BRALANIA_USB_Simple_Memory_Write(pHandle, address, data);
+    }
+
+    return BRALANIA_USB_Boot_Write(pHandle, 0, address, data);
+  }
+
+  internal static int BRALANIA_USB_Memory_Write_Handle(void* handle, _bralania_state sta, uint address, uint data)
+  {
+    switch (sta)
+    {
+    case (_bralania_state)0:
+      return BRALANIA_USB_Boot_Write(handle, 0, address, data);
+    case (_bralania_state)1:
+      return BRALANIA_USB_Simple_Memory_Write(handle, address, data);
+    default:
+      return -1;
+    }
+  }
+
+  internal static int bralania_elf_load_header(bralania_elf_s* elf)
+  {
+    var num = -1;
+    if (*((int*)elf + 1) != 0)
+    {
+      return 0;
+    }
+
+    fseek(*(_iobuf**)elf, 0, 0);
+    var ptr = (elf32_header_s*)malloc(52u);
+    if (ptr != null)
+    {
+      if (fread(ptr, 1u, 52u, *(_iobuf**)elf) == 52)
+      {
+        *((int*)elf + 1) = (int)ptr;
+        num = 0;
+      }
+      else
+      {
+        free(ptr);
+      }
+    }
+
+    return num;
+  }
+
+  internal static int bralania_elf_load_program_headers(bralania_elf_s* elf)
+  {
+    var num = -1;
+    if (*((int*)elf + 2) != 0)
+    {
+      return 0;
+    }
+
+    var ptr = *(elf32_header_s**)((nint)elf + 4);
+    if (*(ushort*)((nint)ptr + 42) < sizeof(elf32_program_header_s))
+    {
+      return num;
+    }
+
+    fseek(*(_iobuf**)elf, *(int*)((nint)ptr + 28), 0);
+    var num2 = *(ushort*)((nint)ptr + 44) * *(ushort*)((nint)ptr + 42);
+    var ptr2 = (elf32_program_header_s*)malloc((uint)num2);
+    if (ptr2 != null)
+    {
+      if ((int)fread(ptr2, 1u, (uint)num2, *(_iobuf**)elf) == num2)
+      {
+        num = 0;
+        *((int*)elf + 2) = (int)ptr2;
+      }
+      else
+      {
+        free(ptr2);
+      }
+    }
+
+    return num;
+  }
+
+  internal static int bralania_elf_load_section_headers(bralania_elf_s* elf)
+  {
+    var num = -1;
+    if (*((int*)elf + 3) != 0)
+    {
+      return 0;
+    }
+
+    var ptr = *(elf32_header_s**)((nint)elf + 4);
+    if (*(ushort*)((nint)ptr + 46) < sizeof(elf32_section_header_s) ||
+        *(ushort*)((nint)ptr + 50) >= *(ushort*)((nint)ptr + 48))
+    {
+      return num;
+    }
+
+    fseek(*(_iobuf**)elf, *(int*)((nint)ptr + 32), 0);
+    var num2 = *(ushort*)((nint)ptr + 48) * *(ushort*)((nint)ptr + 46);
+    var ptr2 = (elf32_section_header_s*)malloc((uint)num2);
+    if (ptr2 != null)
+    {
+      if ((int)fread(ptr2, 1u, (uint)num2, *(_iobuf**)elf) == num2)
+      {
+        *((int*)elf + 3) = (int)ptr2;
+        num = bralania_elf_load_section(elf, *(ushort*)((nint)ptr + 50), (bralania_elf_section_s**)((nint)elf + 16));
+        if (num == 0)
+        {
+          return num;
+        }
+      }
+
+      free(ptr2);
+      *((int*)elf + 3) = 0;
+    }
+
+    return num;
+  }
+
+  internal static void bralania_elf_unload_section(bralania_elf_section_s* section)
+  {
+    if (section != null)
+    {
+      var num = *((uint*)section + 1);
+      if (num != 0)
+      {
+        free((void*)num);
+      }
+
+      *((int*)section + 1) = 0;
+      free(section);
+    }
+  }
+
+  internal static int bralania_elf_close(bralania_elf_s* elf)
+  {
+    var num = *((uint*)elf + 1);
+    if (num != 0)
+    {
+      free((void*)num);
+      *((int*)elf + 1) = 0;
+    }
+
+    var num2 = *((uint*)elf + 2);
+    if (num2 != 0)
+    {
+      free((void*)num2);
+      *((int*)elf + 2) = 0;
+    }
+
+    var num3 = *((uint*)elf + 3);
+    if (num3 != 0)
+    {
+      free((void*)num3);
+      *((int*)elf + 3) = 0;
+    }
+
+    var num4 = *((uint*)elf + 4);
+    if (num4 != 0)
+    {
+      var num5 = (bralania_elf_section_s*)num4;
+      var num6 = *((uint*)num5 + 1);
+      if (num6 != 0)
+      {
+        free((void*)num6);
+      }
+
+      *((int*)num5 + 1) = 0;
+      free(num5);
+      *((int*)elf + 4) = 0;
+    }
+
+    var num7 = *(uint*)elf;
+    if (num7 != 0)
+    {
+      fclose((_iobuf*)num7);
+    }
+
+    return -1;
+  }
+
+  internal static int is_newline(sbyte c)
+  {
+    int result;
+    if (10 != c && 13 != c)
+    {
+      result = 0;
+    }
+    else
+    {
+      result = 1;
+    }
+
+    return result;
+  }
+
+  internal static int is_end(sbyte c)
+  {
+    if (0 == c)
+    {
+      return 1;
+    }
+
+    return 0;
+  }
+
+  internal static int is_section_begin(sbyte c)
+  {
+    if (91 == c)
+    {
+      return 1;
+    }
+
+    return 0;
+  }
+
+  internal static int is_section_end(sbyte c)
+  {
+    if (93 == c)
+    {
+      return 1;
+    }
+
+    return 0;
+  }
+
+  internal static char* wcschr(char* _Str, [MarshalAs(UnmanagedType.U2)] char _Ch)
+  {
+    return crt_wcschr(_Str, _Ch);
+  }
+
+  internal static char* wcsrchr(char* _Str, [MarshalAs(UnmanagedType.U2)] char _Ch)
+  {
+    return crt_wcsrchr(_Str, _Ch);
+  }
+
+  internal static long time_ini(long* _Time)
+  {
+    return _time64(_Time);
+  }
+
+  internal static int form_add_message(void* pHandle, sbyte* msg)
+  {
+    var ndl = new System.IntPtr(pHandle);
+    var text = new string(msg);
+    var managedClassInstance = System.Windows.Forms.Control.FromHandle(ndl);
+    var typedThis2 = (usbtool.Form_main)managedClassInstance;
+    typedThis2.AddMsgMethod(text);
+    return 0;
+  }
+
+  internal static int form_set_progress_range(void* pHandle, int lower, int upper)
+  {
+    var ndl = new System.IntPtr(pHandle);
+    var managedClassInstance = System.Windows.Forms.Control.FromHandle(ndl);
+    var typedThis = (usbtool.Form_main)managedClassInstance;
+    typedThis.SetProgRangeMethod(lower, upper);
+    return 0;
+  }
+
+  internal static int form_set_progress_pos(void* pHandle, int pos)
+  {
+    var ndl = new System.IntPtr(pHandle);
+    var managedClassInstance = System.Windows.Forms.Control.FromHandle(ndl);
+    var typedThis = (usbtool.Form_main)managedClassInstance;
+    typedThis.SetProgPosMethod(pos);
+    return 0;
+  }
+}
