@@ -962,7 +962,7 @@ internal unsafe partial class Module1
     {
       while (c != -1)
       {
-        *(sbyte*)((int)str + num) = c;
+        *(sbyte*)((nint)str + num) = c;
         num++;
         c = (sbyte)fgetc(pf);
         if (c == 10)
@@ -972,7 +972,7 @@ internal unsafe partial class Module1
       }
     }
 
-    *(sbyte*)((int)str + num) = 0;
+    *(sbyte*)((nint)str + num) = 0;
     if (num == 0)
     {
       var num2 = -1;
@@ -994,7 +994,7 @@ internal unsafe partial class Module1
     {
       while (crt_strstr(str, (sbyte*)def) == null)
       {
-        def = (def_s*)*(int*)((nint)def + 56);
+        def = *(def_s**)((nint)def + 56);
         if (def == null)
         {
           return strtoul(str, null, 0);
@@ -1015,7 +1015,7 @@ internal unsafe partial class Module1
       do
       {
         var def2 = def;
-        def = (def_s*)*(int*)((nint)def + 56);
+        def = *(def_s**)((nint)def + 56);
         free(def2);
       } while (def != null);
     }
@@ -1027,7 +1027,7 @@ internal unsafe partial class Module1
       do
       {
         var struct2 = @struct;
-        @struct = (struct_s*)*(int*)((nint)@struct + 60);
+        @struct = *(struct_s**)((nint)@struct + 60);
         free(struct2);
       } while (@struct != null);
     }

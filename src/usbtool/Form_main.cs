@@ -224,6 +224,32 @@ namespace usbtool
         private RadioButton radioButton_USBEthernet_File;
         private NotifyIcon notifyIcon1;
 
+        public Form_main()
+        {
+            this.InitializeComponent();
+            this.m_iDevState = (int*) Marshal.AllocHGlobal(0x20 * sizeof(int)).ToPointer();
+            this.m_iPreData = (uint*) Marshal.AllocHGlobal(8 * sizeof(uint)).ToPointer();
+            this.m_szProgramName = (sbyte*) Marshal.AllocHGlobal(260).ToPointer();
+            this.m_szProgramPath = (sbyte*) Marshal.AllocHGlobal(260).ToPointer();
+            this.usb_thread = new Thread[0x20];
+            this.m_iUUIDSize = 32;
+            this.m_dlgLed = new Form_Led();
+            this.InitProgramPath();
+            Module1.BRALANIA_Init();
+            Module1.BRALANIA_Set_Callback(this.Handle.ToPointer(), null, null, 1);
+            for (uint i = 0; i < Module1.BRALANIA_Get_Board_Count(); i++)
+            {
+                this.comboBox_Board.Items.Add(new string(Module1.BRALANIA_Get_Board_Name(i)));
+            }
+            if (this.comboBox_Board.Items.Count > 0)
+            {
+                this.comboBox_Board.SelectedIndex = 0;
+            }
+            this.UpdateRegistry(0);
+            this.thread_monitor = new Thread(() => Module1.DetectUSBProcess(null));
+            this.thread_monitor.Start();
+        }
+
         public void AddMsgMethod(string msg)
         {
             // This pattern repeats in every accessor below. Calls from worker threads are
@@ -313,6 +339,8 @@ namespace usbtool
             }
         }
 
+        public void SetDevState(int index, int state) => throw new NotImplementedException("issue 3");
+
         public void ShowMsg(string msg)
         {
             if (base.InvokeRequired && this.Visible)
@@ -323,6 +351,19 @@ namespace usbtool
             else
             {
                 MessageBox.Show(msg, "DirectUSB", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+        }
+
+        public void ShowTime(TimeSpan time)
+        {
+            if (this.label_Time.InvokeRequired && this.Visible)
+            {
+                ShowTimeDelegate method = new ShowTimeDelegate(this.ShowTime);
+                base.Invoke(method, new object[] { time });
+            }
+            else
+            {
+                this.label_Time.Text = string.Format("Time: {0:D2}:{1:D2}", (int) time.TotalMinutes, time.Seconds);
             }
         }
 
@@ -440,6 +481,29 @@ namespace usbtool
             {
                 tb.Text = str;
             }
+        }
+
+        /// <summary>
+        /// A box holds hex with 0x, or decimal. Empty or unreadable text gives 0.
+        /// </summary>
+        public uint GetEditValue(TextBox tb)
+        {
+            string text = this.GetTextBox(tb).Trim();
+            uint val;
+            if (text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+            {
+                uint.TryParse(text.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out val);
+            }
+            else
+            {
+                uint.TryParse(text, out val);
+            }
+            return val;
+        }
+
+        public void SetEditValue(TextBox tb, uint val)
+        {
+            this.SetTextBox(tb, "0x" + val.ToString("X8"));
         }
 
         public void SetNumericUpDown(NumericUpDown ud, int val)
@@ -679,6 +743,7 @@ namespace usbtool
             this.comboBox_Core.Name = "comboBox_Core";
             this.comboBox_Core.Size = new Size(0x47, 20);
             this.comboBox_Core.TabIndex = 5;
+            this.comboBox_Core.SelectedIndexChanged += new EventHandler(this.comboBox_Core_SelectedIndexChanged);
             this.label_Core.AutoSize = true;
             this.label_Core.Location = new Point(0x11f, 0x24);
             this.label_Core.Name = "label_Core";
@@ -691,6 +756,7 @@ namespace usbtool
             this.comboBox_Freq.Name = "comboBox_Freq";
             this.comboBox_Freq.Size = new Size(0x4c, 20);
             this.comboBox_Freq.TabIndex = 3;
+            this.comboBox_Freq.SelectedIndexChanged += new EventHandler(this.comboBox_Freq_SelectedIndexChanged);
             this.label_DRAM.AutoSize = true;
             this.label_DRAM.Location = new Point(0x9d, 0x25);
             this.label_DRAM.Name = "label_DRAM";
@@ -2034,6 +2100,8 @@ namespace usbtool
             return num;
         }
 
+        public int SetupFile(ComboBox combo, int file_type) => throw new NotImplementedException("issue 4");
+
         public int GetWriteWithEthernet()
         {
             return this.m_iWriteWithEthernet;
@@ -2229,6 +2297,8 @@ namespace usbtool
             }
         }
 
+        public void ReadAddress() => throw new NotImplementedException("issue 3");
+
         public int SetRandom(int enabled)
         {
             bool flag;
@@ -2366,6 +2436,28 @@ namespace usbtool
             this.SetSerialString();
             this.ShowSerialNumber(Module1.BRALANIA_Get_FWPROG_SerNum());
             return 0;
+        }
+
+        /// <summary>
+        /// In UUID mode the core gets the first m_iUUIDSize characters of a new Guid; in
+        /// customized mode it uses serial_number.
+        /// </summary>
+        public void SetSerialString()
+        {
+            if (this.m_iUseUUID != 0)
+            {
+                this.m_UUID = Guid.NewGuid();
+                Module1.serial_uuid = (sbyte*) Marshal.StringToHGlobalAnsi(this.m_UUID.ToString("N").Substring(0, (int) this.m_iUUIDSize)).ToPointer();
+            }
+            else
+            {
+                Module1.serial_uuid = null;
+            }
+        }
+
+        public void ShowSerialNumber(sbyte* serial)
+        {
+            this.SetTextBox(this.textBox_SerialNumber, new string(serial));
         }
 
         /// <summary>
@@ -2682,6 +2774,55 @@ namespace usbtool
             return 0;
         }
 
+        /// <summary>
+        /// Makes the board current in the core and lists its DRAM and core sets. Selecting the
+        /// first of each hands it to the core and shows the DRAM set.
+        /// </summary>
+        public void SetBoard(int board_idx)
+        {
+            this.m_strBoard = this.comboBox_Board.Text;
+            Module1.BRALANIA_Chip_Set_Current(Module1.BRALANIA_Chip_Get((uint) board_idx));
+            this.comboBox_Freq.Items.Clear();
+            for (uint i = 0; i < Module1.BRALANIA_Get_DRAMSet_Count((uint) board_idx); i++)
+            {
+                this.comboBox_Freq.Items.Add(Module1.BRALANIA_Get_DRAMSet_Frequency((uint) board_idx, i) + "MHz");
+            }
+            this.comboBox_Core.Items.Clear();
+            for (uint i = 0; i < Module1.BRALANIA_Get_PLLSet_Count((uint) board_idx); i++)
+            {
+                this.comboBox_Core.Items.Add(Module1.BRALANIA_Get_PLLSet_Frequency((uint) board_idx, i) + "MHz");
+            }
+            if (this.comboBox_Freq.Items.Count > 0)
+            {
+                this.comboBox_Freq.SelectedIndex = 0;
+            }
+            if (this.comboBox_Core.Items.Count > 0)
+            {
+                this.comboBox_Core.SelectedIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// The 18 boxes in the order of a DRAM set's values: ARCH, PLL, then the controller words.
+        /// </summary>
+        private TextBox[] GetDRAMBoxes()
+        {
+            return new TextBox[] {
+                this.textBox_ARCH, this.textBox_PLL, this.textBox_CFG, this.textBox_EXT, this.textBox_MODE, this.textBox_TIM1,
+                this.textBox_TIM2, this.textBox_REF, this.textBox_DLL0, this.textBox_DLL1, this.textBox_DLL2, this.textBox_DLL3,
+                this.textBox_EXT0, this.textBox_EXT1, this.textBox_EXT2, this.textBox_EXT3, this.textBox_DLLC, this.textBox_DLLO };
+        }
+
+        private void ShowDRAMSet()
+        {
+            uint* values = Module1.BRALANIA_Get_DRAMSet_Values((uint) this.comboBox_Board.SelectedIndex, (uint) this.comboBox_Freq.SelectedIndex);
+            TextBox[] boxes = this.GetDRAMBoxes();
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                this.SetEditValue(boxes[i], (values != null) ? values[i] : 0);
+            }
+        }
+
         public int SetCoreFreq(int board_idx, int set_idx)
         {
             Module1.BRALANIA_Set_PLLSet((uint) set_idx);
@@ -2707,6 +2848,16 @@ namespace usbtool
             IntPtr ptr3 = Marshal.StringToHGlobalUni(val);
             IntPtr ptr4 = Marshal.StringToHGlobalUni(filePath);
             return Module1.WritePrivateProfileStringW((char*) ptr.ToPointer(), (char*) ptr2.ToPointer(), (char*) ptr3.ToPointer(), (char*) ptr4.ToPointer());
+        }
+
+        public string GetProfileStringW(string appName, string keyName, string defaultValue, string filePath)
+        {
+            char* buffer = stackalloc char[0x400];
+            fixed (char* app = appName, key = keyName, def = defaultValue, file = filePath)
+            {
+                Module1.GetPrivateProfileStringW(app, key, def, buffer, 0x400, file);
+            }
+            return new string(buffer);
         }
 
         /// <summary>
@@ -2757,6 +2908,77 @@ namespace usbtool
                     combo.SelectedIndex = 0;
                 }
             }
+            return 0;
+        }
+
+        /// <summary>
+        /// Saves, or restores through their setters, the recent-file lists, the options and the
+        /// serial numbers in setting.ini beside the program. A missing key keeps the current value.
+        /// </summary>
+        public int UpdateRegistry(int isSave)
+        {
+            string file = new string(Module1.BRALANIA_Get_Program_Path()) + @"\setting.ini";
+            string text(string key, string val)
+            {
+                if (isSave != 0)
+                {
+                    this.WriteProfileStringW("Setting", key, val, file);
+                    return val;
+                }
+                return this.GetProfileStringW("Setting", key, val, file);
+            }
+            uint number(string key, uint val)
+            {
+                uint.TryParse(text(key, val.ToString()), out val);
+                return val;
+            }
+            sbyte* ansi(string str)
+            {
+                return (sbyte*) Marshal.StringToHGlobalAnsi(str).ToPointer();
+            }
+            this.UpdateRegistryCombo(isSave, this.comboBox_BootLoader, ansi("BootLoader"));
+            this.UpdateRegistryCombo(isSave, this.comboBox_FirmwaveProgramming, ansi("FirmwareProgramming"));
+            this.UpdateRegistryCombo(isSave, this.comboBox_Kernel, ansi("Kernel"));
+            this.UpdateRegistryCombo(isSave, this.comboBox_DSP, ansi("DSP"));
+            this.UpdateRegistryCombo(isSave, this.comboBox_FWSAVE, ansi("FirmwareSaving"));
+            this.SetBD(text("Board", this.comboBox_Board.Text));
+            this.SetFQ(text("DRAM", this.comboBox_Freq.Text));
+            this.SetCR(text("Core", this.comboBox_Core.Text));
+            this.SetLV(text("Level", this.comboBox_Level.Items[(int) Module1.bralania_debug_level].ToString()));
+            this.SetUploadType((int) number("UploadType", (uint) this.m_iUploadType));
+            this.SetBootType((int) number("BootType", (uint) this.m_iBootType));
+            this.SetCheckFW((int) number("CheckFW", (uint) this.m_iPatchCheckFW));
+            this.SetDownloadDSP((int) number("DownloadDSP", (uint) this.m_iDownloadDSP));
+            this.SetLoadHAL((int) number("LoadHAL", (uint) this.m_iLoadHAL));
+            this.SetPreDownload(number("PreDownload", this.m_checkPreDownload ? 1u : 0u) != 0);
+            uint* data;
+            this.GetPreDownloadData(&data, null);
+            for (int i = 0; i < 8; i++)
+            {
+                data[i] = number("PreDownloadData" + i, data[i]);
+            }
+            this.SetPreDownloadData(data);
+            Module1.initial_serial_number = number("InitialSerialNumber", Module1.initial_serial_number);
+            Module1.serial_increase_step = number("SerialIncreaseStep", Module1.serial_increase_step);
+            Module1.serial_number = number("SerialNumber", Module1.serial_number);
+            this.SetUseUUID((int) number("UseUUID", (uint) this.m_iUseUUID));
+            this.SetSA(text("StartAddress", this.textBox_StartAddress.Text));
+            this.SetEA(text("EndAddress", this.textBox_EndAddress.Text));
+            this.SetTC(text("TestCounts", this.textBox_TestCounts.Text));
+            this.SetRD(text("Random", this.textBox_Random.Text));
+            this.SetIC(text("Increment", this.textBox_Increment.Text));
+            this.SetRandom((int) number("RandomOn", (uint) this.m_iRandom));
+            this.SetIncrement((int) number("IncrementOn", (uint) this.m_iIncrement));
+            this.SetTargetAddress(text("TargetAddress", this.textBox_TargetAddress.Text));
+            this.SetTargetData(text("TargetData", this.textBox_TargetData.Text));
+            uint addr;
+            uint size;
+            this.GetRAMInfo(&addr, &size);
+            this.SetRAMInfo(number("RAMStart", addr), number("RAMSize", size));
+            this.SetFileInfo(ansi(text("Code", this.textBox_Code.Text)), ansi(text("Memd", this.textBox_Memd.Text)), ansi(text("Sub1", this.textBox_Sub1.Text)), ansi(text("Data", this.textBox_Data.Text)));
+            this.SetWriteWithEthernet((int) number("WriteWithEthernet", (uint) this.m_iWriteWithEthernet));
+            this.SetWriteWithWIFI((int) number("WriteWithWIFI", (uint) this.m_iWriteWithWIFI));
+            this.SetWriteWithUSBEthernet((int) number("WriteWithUSBEthernet", (uint) this.m_iWriteWithUSBEthernet));
             return 0;
         }
 
@@ -2884,6 +3106,10 @@ namespace usbtool
             this.thread_clock.Start();
             return 0;
         }
+
+        public int StartWriteMAC() => throw new NotImplementedException("issue 7");
+
+        public int StartReadMAC() => throw new NotImplementedException("issue 7");
 
         /// <summary>
         /// Blocks until both the flow and clock threads end. Calling it on the UI thread while a
@@ -3087,6 +3313,8 @@ namespace usbtool
             }
         }
 
+        public void DownloadProcess() => throw new NotImplementedException("issue 4");
+
         /// <summary>
         /// Runs on one thread per device. The native struct is read as ints: [0] boot type, [1]
         /// flash flags, [2] device slot, and [3] receives this device's result code.
@@ -3168,6 +3396,10 @@ namespace usbtool
             }
             return num;
         }
+
+        public int WriteMAC() => throw new NotImplementedException("issue 7");
+
+        public int ReadMAC() => throw new NotImplementedException("issue 7");
 
         /// <summary>
         /// Test parameters are read once, so every device gets the same range, count, pattern, and
@@ -3471,6 +3703,22 @@ namespace usbtool
         }
 
         /// <summary>
+        /// WM_SYSCOMMAND with the About entry's id opens the About box.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if ((m.Msg == 0x112) && ((int) m.WParam == 101))
+            {
+                using (Form_About about = new Form_About())
+                {
+                    about.ShowDialog(this);
+                }
+                return;
+            }
+            base.WndProc(ref m);
+        }
+
+        /// <summary>
         /// The native callback is cleared first so the native layer stops calling into a closing
         /// form. All threads are then aborted before the USB layer is torn down, so none of them
         /// touches a device during deinit.
@@ -3545,6 +3793,43 @@ namespace usbtool
             {
                 Module1.BRALANIA_Display_Device_DRAM(0);
             }
+        }
+
+        private void comboBox_Level_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            Module1.bralania_debug_level = (uint) this.comboBox_Level.SelectedIndex;
+        }
+
+        private void comboBox_Freq_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.SetDRAMFreq(this.comboBox_Board.SelectedIndex, this.comboBox_Freq.SelectedIndex);
+            this.ShowDRAMSet();
+        }
+
+        private void comboBox_Core_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.SetCoreFreq(this.comboBox_Board.SelectedIndex, this.comboBox_Core.SelectedIndex);
+        }
+
+        private void button_edit_Click(object sender, EventArgs e)
+        {
+            this.UpdateUIBoard(1);
+        }
+
+        private void button_Apply_Click(object sender, EventArgs e)
+        {
+            uint* values = Module1.BRALANIA_Get_DRAMSet_Values((uint) this.comboBox_Board.SelectedIndex, (uint) this.comboBox_Freq.SelectedIndex);
+            TextBox[] boxes = this.GetDRAMBoxes();
+            for (int i = 0; (values != null) && (i < boxes.Length); i++)
+            {
+                values[i] = this.GetEditValue(boxes[i]);
+            }
+        }
+
+        private void button_File_Click(object sender, EventArgs e)
+        {
+            Module1.BRALANIA_Chip_Init();
+            this.SetBoard(this.comboBox_Board.SelectedIndex);
         }
 
         private void radioButton_PTB_Click(object sender, EventArgs e)

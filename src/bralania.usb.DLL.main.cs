@@ -1,0 +1,118 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal unsafe partial class Module1
+{
+  internal static bool auto_download;
+  internal static sbyte* auto_download_path;
+  internal static sbyte* bralania_program_path;
+
+  internal static int BRALANIA_Set_Program_Path(sbyte* path)
+  {
+    if (bralania_program_path == null)
+    {
+      bralania_program_path = (sbyte*)malloc(260u);
+    }
+
+    strncpy(bralania_program_path, path, 259u);
+    bralania_program_path[259] = 0;
+    return 0;
+  }
+
+  internal static sbyte* BRALANIA_Get_Program_Path()
+  {
+    return bralania_program_path;
+  }
+
+  // The twins of Form_main's methods for bralania_main, on its own fields.
+  internal static void aba(bralania_main* main, int state)
+  {
+    *((int*)main + 26) = state;
+  }
+
+  internal static void abc(bralania_main* main, int seconds)
+  {
+    BRALANIA_Log(BRALANIA_LOG_INFO, $"Time: {seconds / 60:D2}:{seconds % 60:D2}");
+  }
+
+  internal static void abd(bralania_main* main, sbyte* msg)
+  {
+    BRALANIA_Log(BRALANIA_LOG_INFO, new string(msg));
+  }
+
+  internal static void abe(bralania_main* main, int dev_idx, int state)
+  {
+    *((int*)main + 27 + dev_idx) = state;
+  }
+
+  // Its configuration is the struct's own fields, so there is nothing to read in.
+  internal static void abg(bralania_main* main)
+  {
+  }
+
+  // Nothing waits for the end of its memory test but the state that MemTestProcess sets.
+  internal static void acf(bralania_main* main)
+  {
+  }
+
+  internal static int ack(bralania_main* main)
+  {
+    if (BRALANIA_USB_Init() <= 0)
+    {
+      return -1;
+    }
+
+    var state = 1;
+    for (var i = 0; i < 32; i++)
+    {
+      if (BRALANIA_USB_Dev_Valid(i) != 0)
+      {
+        var dev_state = BRALANIA_USB_Dev_Get_InitDram(i) < 0 ? 2 : 1;
+        abe(main, i, dev_state);
+        state = dev_state == 2 ? 2 : state;
+      }
+    }
+
+    aba(main, state);
+    return 0;
+  }
+
+  internal static void acl(bralania_main* main)
+  {
+    BRALANIA_USB_Deinit();
+    for (var i = 0; i < 32; i++)
+    {
+      abe(main, i, 0);
+    }
+
+    aba(main, 0);
+  }
+
+  // Saves or restores the boot type, options, memory test and target fields in setting.ini.
+  internal static int acy(bralania_main* main, int isSave)
+  {
+    var file = (char*)Marshal.StringToHGlobalUni(new string(bralania_main_get_program_path(main)) + "\\setting.ini");
+    var app = (char*)Marshal.StringToHGlobalUni("Main");
+    var buffer = stackalloc char[32];
+    foreach (var field in new[] { 23, 24, 25, 66, 70, 71, 72, 73, 74, 75, 76 })
+    {
+      var key = (char*)Marshal.StringToHGlobalUni("Field" + field);
+      if (isSave != 0)
+      {
+        var val = (char*)Marshal.StringToHGlobalUni(((uint)*((int*)main + field)).ToString());
+        WritePrivateProfileStringW(app, key, val, file);
+        Marshal.FreeHGlobal((IntPtr)val);
+      }
+      else if (GetPrivateProfileStringW(app, key, null, buffer, 32u, file) != 0)
+      {
+        *((int*)main + field) = (int)uint.Parse(new string(buffer));
+      }
+
+      Marshal.FreeHGlobal((IntPtr)key);
+    }
+
+    Marshal.FreeHGlobal((IntPtr)file);
+    Marshal.FreeHGlobal((IntPtr)app);
+    return 0;
+  }
+}
