@@ -8,7 +8,7 @@ internal unsafe partial class Module1
   internal const uint BRALANIA_LOG_INFO = 1;
   internal const uint BRALANIA_LOG_DEBUG = 2;
 
-  internal static uint bralania_debug_level = BRALANIA_LOG_INFO;
+  internal static uint bralania_debug_level;
   internal static void* bralania_msg_mutex;
   internal static void* bralania_callback_form;
 
@@ -18,6 +18,7 @@ internal unsafe partial class Module1
 
   internal static int BRALANIA_Log_Init()
   {
+    bralania_debug_level = BRALANIA_LOG_INFO;
     if (bralania_msg_mutex == null)
     {
       bralania_msg_mutex = CreateMutexW(null, 0, null);
