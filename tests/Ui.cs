@@ -59,9 +59,11 @@ namespace DirectUSB.Tests
             }
         }
 
-        /// <summary>Starts the window as Main does, with or without the settings of a last run.</summary>
-        public static Form_main Start(bool keepSettings = false)
+        /// <summary>Starts the window as Main does, with or without the settings of a last run, and
+        /// with this many stand-in boards on the bus.</summary>
+        public static Form_main Start(bool keepSettings = false, int boards = 1)
         {
+            Environment.SetEnvironmentVariable("DUSB_BOARDS", boards.ToString());
             if (!keepSettings)
             {
                 File.Delete(Path.Combine(Folder, "setting.ini"));
@@ -124,6 +126,11 @@ namespace DirectUSB.Tests
         public static string[] Items(Form_main form, string combo)
         {
             return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<object>(Get<ComboBox>(form, combo).Items), item => item.ToString()));
+        }
+
+        public static string Status(Form_main form)
+        {
+            return Get<TextBox>(form, "textBox_status").Text;
         }
 
         public static void SetText(Form_main form, string box, string text)

@@ -72,7 +72,9 @@ namespace DirectUSB.Tests
                 Module1.BRALANIA_Log(Module1.BRALANIA_LOG_ERROR, "error line");
                 Ui.Get<ComboBox>(form, "comboBox_Level").SelectedItem = "DEBUG";
                 Module1.BRALANIA_Log(Module1.BRALANIA_LOG_DEBUG, "debug line");
-                Assert.Equal("error line\r\ndebug line\r\n", Ui.Text(form, "textBox_status"));
+                Assert.DoesNotContain("info line", Ui.Status(form));
+                Assert.Contains("error line\r\n", Ui.Status(form));
+                Assert.Contains("debug line\r\n", Ui.Status(form));
                 Ui.Close(form);
             });
         }

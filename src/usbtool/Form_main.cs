@@ -339,7 +339,40 @@ namespace usbtool
             }
         }
 
-        public void SetDevState(int index, int state) => throw new NotImplementedException("issue 3");
+        /// <summary>
+        /// Stores the state of device slot index and shows it on its lamp: 0 idle, 1 ok, 2 fail,
+        /// 3 or more wait.
+        /// </summary>
+        public void SetDevState(int index, int state)
+        {
+            if (this.m_dlgLed.InvokeRequired && this.Visible)
+            {
+                SetDevStateDelegate method = new SetDevStateDelegate(this.SetDevState);
+                base.Invoke(method, new object[] { index, state });
+            }
+            else
+            {
+                this.m_iDevState[index] = state;
+                switch (state)
+                {
+                    case 0:
+                        this.m_dlgLed.SetIdle(index);
+                        break;
+
+                    case 1:
+                        this.m_dlgLed.SetOK(index);
+                        break;
+
+                    case 2:
+                        this.m_dlgLed.SetFail(index);
+                        break;
+
+                    default:
+                        this.m_dlgLed.SetWait(index);
+                        break;
+                }
+            }
+        }
 
         public void ShowMsg(string msg)
         {
@@ -2297,7 +2330,29 @@ namespace usbtool
             }
         }
 
-        public void ReadAddress() => throw new NotImplementedException("issue 3");
+        /// <summary>
+        /// Reads one word from every valid device and shows it in Target Data and the status box.
+        /// </summary>
+        public void ReadAddress()
+        {
+            if (this.CheckConnect() == 0)
+            {
+                for (int i = 0; i < 0x20; i++)
+                {
+                    if (Module1.BRALANIA_USB_Dev_Valid(i) != 0)
+                    {
+                        Module1.BRALANIA_USB_Dev_Bind_Task(i);
+                        uint addr = this.GetEditValue(this.textBox_TargetAddress);
+                        uint data;
+                        if (Module1.BRALANIA_USB_Simple_Memory_Read(Module1.BRALANIA_USB_Dev_Get_Handle(i), addr, &data) == 0)
+                        {
+                            this.SetEditValue(this.textBox_TargetData, data);
+                            Module1.BRALANIA_Log(Module1.BRALANIA_LOG_INFO, string.Format("0x{0:X8}: 0x{1:X8}", addr, data));
+                        }
+                    }
+                }
+            }
+        }
 
         public int SetRandom(int enabled)
         {
@@ -4234,6 +4289,8 @@ namespace usbtool
         public delegate string GetTextBoxDelegate(TextBox tb);
 
         public delegate void SetNumericUpDownDelegate(NumericUpDown ud, int val);
+
+        public delegate void SetDevStateDelegate(int index, int state);
 
         public delegate void SetProgPosDelegate(int pos);
 
