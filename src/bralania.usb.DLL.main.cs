@@ -24,6 +24,39 @@ internal unsafe partial class Module1
     return bralania_program_path;
   }
 
+  internal static usbtool.Form_main form_find(void* pHandle)
+  {
+    return (usbtool.Form_main)System.Windows.Forms.Control.FromHandle(new IntPtr(pHandle));
+  }
+
+  internal static bool form_get_pre_download(void* pHandle)
+  {
+    return form_find(pHandle).GetPreDownload();
+  }
+
+  internal static int form_get_pre_download_data(void* pHandle, uint** data, uint* count)
+  {
+    form_find(pHandle).GetPreDownloadData(data, count);
+    return 0;
+  }
+
+  internal static int form_get_load_hal(void* pHandle)
+  {
+    return form_find(pHandle).GetLoadHAL();
+  }
+
+  internal static int form_get_ram_info(void* pHandle, uint* addr, uint* size)
+  {
+    form_find(pHandle).GetRAMInfo(addr, size);
+    return 0;
+  }
+
+  internal static int form_get_file_info(void* pHandle, sbyte* code, sbyte* memd, sbyte* sub1, sbyte* data, uint buf_size)
+  {
+    form_find(pHandle).GetFileInfo(code, memd, sub1, data, buf_size);
+    return 0;
+  }
+
   // The twins of Form_main's methods for bralania_main, on its own fields.
   internal static void aba(bralania_main* main, int state)
   {

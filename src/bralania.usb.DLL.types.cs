@@ -146,6 +146,7 @@ internal struct elf32_header_s
 {
   [FieldOffset(24)] public uint e_entry;
   [FieldOffset(28)] public uint e_phoff;
+  [FieldOffset(42)] public ushort e_phentsize;
   [FieldOffset(44)] public ushort e_phnum;
 }
 

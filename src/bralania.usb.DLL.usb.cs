@@ -1118,7 +1118,7 @@ internal unsafe partial class Module1
   internal static int bralania_elf_load_header(bralania_elf_s* elf)
   {
     var num = -1;
-    if (*((int*)elf + 1) != 0)
+    if (*((nint*)elf + 1) != 0)
     {
       return 0;
     }
@@ -1129,7 +1129,7 @@ internal unsafe partial class Module1
     {
       if (fread(ptr, 1u, 52u, *(_iobuf**)elf) == 52)
       {
-        *((int*)elf + 1) = (int)ptr;
+        *((nint*)elf + 1) = (nint)ptr;
         num = 0;
       }
       else
@@ -1144,12 +1144,12 @@ internal unsafe partial class Module1
   internal static int bralania_elf_load_program_headers(bralania_elf_s* elf)
   {
     var num = -1;
-    if (*((int*)elf + 2) != 0)
+    if (*((nint*)elf + 2) != 0)
     {
       return 0;
     }
 
-    var ptr = *(elf32_header_s**)((nint)elf + 4);
+    var ptr = *((elf32_header_s**)elf + 1);
     if (*(ushort*)((nint)ptr + 42) < sizeof(elf32_program_header_s))
     {
       return num;
@@ -1163,7 +1163,7 @@ internal unsafe partial class Module1
       if ((int)fread(ptr2, 1u, (uint)num2, *(_iobuf**)elf) == num2)
       {
         num = 0;
-        *((int*)elf + 2) = (int)ptr2;
+        *((nint*)elf + 2) = (nint)ptr2;
       }
       else
       {
@@ -1177,12 +1177,12 @@ internal unsafe partial class Module1
   internal static int bralania_elf_load_section_headers(bralania_elf_s* elf)
   {
     var num = -1;
-    if (*((int*)elf + 3) != 0)
+    if (*((nint*)elf + 3) != 0)
     {
       return 0;
     }
 
-    var ptr = *(elf32_header_s**)((nint)elf + 4);
+    var ptr = *((elf32_header_s**)elf + 1);
     if (*(ushort*)((nint)ptr + 46) < sizeof(elf32_section_header_s) ||
         *(ushort*)((nint)ptr + 50) >= *(ushort*)((nint)ptr + 48))
     {
@@ -1196,8 +1196,8 @@ internal unsafe partial class Module1
     {
       if ((int)fread(ptr2, 1u, (uint)num2, *(_iobuf**)elf) == num2)
       {
-        *((int*)elf + 3) = (int)ptr2;
-        num = bralania_elf_load_section(elf, *(ushort*)((nint)ptr + 50), (bralania_elf_section_s**)((nint)elf + 16));
+        *((nint*)elf + 3) = (nint)ptr2;
+        num = bralania_elf_load_section(elf, *(ushort*)((nint)ptr + 50), (bralania_elf_section_s**)elf + 4);
         if (num == 0)
         {
           return num;
@@ -1205,7 +1205,7 @@ internal unsafe partial class Module1
       }
 
       free(ptr2);
-      *((int*)elf + 3) = 0;
+      *((nint*)elf + 3) = 0;
     }
 
     return num;
@@ -1215,56 +1215,56 @@ internal unsafe partial class Module1
   {
     if (section != null)
     {
-      var num = *((uint*)section + 1);
+      var num = *((nint*)section + 1);
       if (num != 0)
       {
         free((void*)num);
       }
 
-      *((int*)section + 1) = 0;
+      *((nint*)section + 1) = 0;
       free(section);
     }
   }
 
   internal static int bralania_elf_close(bralania_elf_s* elf)
   {
-    var num = *((uint*)elf + 1);
+    var num = *((nint*)elf + 1);
     if (num != 0)
     {
       free((void*)num);
-      *((int*)elf + 1) = 0;
+      *((nint*)elf + 1) = 0;
     }
 
-    var num2 = *((uint*)elf + 2);
+    var num2 = *((nint*)elf + 2);
     if (num2 != 0)
     {
       free((void*)num2);
-      *((int*)elf + 2) = 0;
+      *((nint*)elf + 2) = 0;
     }
 
-    var num3 = *((uint*)elf + 3);
+    var num3 = *((nint*)elf + 3);
     if (num3 != 0)
     {
       free((void*)num3);
-      *((int*)elf + 3) = 0;
+      *((nint*)elf + 3) = 0;
     }
 
-    var num4 = *((uint*)elf + 4);
+    var num4 = *((nint*)elf + 4);
     if (num4 != 0)
     {
       var num5 = (bralania_elf_section_s*)num4;
-      var num6 = *((uint*)num5 + 1);
+      var num6 = *((nint*)num5 + 1);
       if (num6 != 0)
       {
         free((void*)num6);
       }
 
-      *((int*)num5 + 1) = 0;
+      *((nint*)num5 + 1) = 0;
       free(num5);
-      *((int*)elf + 4) = 0;
+      *((nint*)elf + 4) = 0;
     }
 
-    var num7 = *(uint*)elf;
+    var num7 = *(nint*)elf;
     if (num7 != 0)
     {
       fclose((_iobuf*)num7);

@@ -135,6 +135,13 @@ int usb_find_devices(void)
         d->prev = i ? &devices[i - 1] : NULL;
         d->next = i + 1 < count ? &devices[i + 1] : NULL;
     }
+    /* A board that leaves the bus loses power: it comes back in its boot ROM with its registers
+     * cleared, and its memories keep what they hold. */
+    for (int i = count; i < found; i++) {
+        boards[i].state = 0;
+        memset(boards[i].pll, 0, sizeof boards[i].pll);
+        memset(boards[i].dram_controller, 0, sizeof boards[i].dram_controller);
+    }
     bus.devices = count ? devices : NULL;
     found = count;
     return changes;

@@ -60,9 +60,15 @@ namespace DirectUSB.Tests
         }
 
         /// <summary>Starts the window as Main does, with or without the settings of a last run, and
-        /// with this many stand-in boards on the bus.</summary>
-        public static Form_main Start(bool keepSettings = false, int boards = 1)
+        /// with this many stand-in boards on the bus, first unplugged to start in their boot ROM
+        /// when powerUp is set.</summary>
+        public static Form_main Start(bool keepSettings = false, int boards = 1, bool powerUp = false)
         {
+            if (powerUp)
+            {
+                Environment.SetEnvironmentVariable("DUSB_BOARDS", "0");
+                Module1.usb_find_devices();
+            }
             Environment.SetEnvironmentVariable("DUSB_BOARDS", boards.ToString());
             if (!keepSettings)
             {
@@ -100,6 +106,60 @@ namespace DirectUSB.Tests
                 Assert.True(DateTime.Now < end, "timed out");
                 Pump(20);
             }
+        }
+
+        /// <summary>
+        /// Closes every message box that opens while the window is open, and keeps their texts.
+        /// </summary>
+        public static System.Collections.Generic.List<string> DismissMessages(Form_main form)
+        {
+            var texts = new System.Collections.Generic.List<string>();
+            var seen = new System.Collections.Generic.HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                if (form.IsDisposed)
+                {
+                    timer.Dispose();
+                    return;
+                }
+                foreach (var open in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                {
+                    if (!(open is Form_main) && !(open is Form_Led) && open.Visible)
+                    {
+                        if (seen.Add(open))
+                        {
+                            var text = open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                            texts.Add(text != null ? (string) text.GetValue(open) : open.Text);
+                        }
+                        open.Close();
+                    }
+                }
+            };
+            timer.Start();
+            return texts;
+        }
+
+        /// <summary>Clicks a button whose work runs on threads, and waits until it is enabled again.</summary>
+        public static void ClickAndWait(Form_main form, string handler, string button)
+        {
+            Click(form, handler);
+            Until(() => Get<Button>(form, button).Enabled && form.GetState() != 3 && form.GetState() != 4 && form.GetState() != 5);
+        }
+
+        public static string WriteFile(string name, byte[] bytes)
+        {
+            var path = Path.Combine(Folder, name);
+            File.WriteAllBytes(path, bytes);
+            return path;
+        }
+
+        public static uint ReadWord(Form_main form, uint address)
+        {
+            SetText(form, "textBox_TargetAddress", "0x" + address.ToString("X8"));
+            SetText(form, "textBox_TargetData", "");
+            Click(form, "button_Read_Click");
+            return form.GetEditValue(Get<TextBox>(form, "textBox_TargetData"));
         }
 
         public static T Get<T>(object owner, string name)

@@ -60,7 +60,7 @@ namespace DirectUSB.Tests
         {
             Ui.Run(() =>
             {
-                var form = Ui.Start();
+                var form = Ui.Start(powerUp: true);
                 Ui.Get<ComboBox>(form, "comboBox_Freq").SelectedIndex = 1;
                 Ui.Get<ComboBox>(form, "comboBox_Core").SelectedIndex = 1;
                 Ui.Click(form, "button_Device_Click");
@@ -83,20 +83,19 @@ namespace DirectUSB.Tests
             });
         }
 
-        /// <summary>Board 31 is used by no other test, so it is still in its boot ROM.</summary>
         [Fact]
         public void DRAMSetWithoutCFGFailsTheConnect()
         {
             Ui.Run(() =>
             {
-                var form = Ui.Start(boards: 32);
+                var form = Ui.Start(boards: 2, powerUp: true);
                 Ui.Click(form, "button_edit_Click");
                 Ui.SetText(form, "textBox_CFG", "0");
                 Ui.Click(form, "button_Apply_Click");
                 Ui.Click(form, "button_Connect_Click");
-                Assert.Equal(2, Lamp(form, 31));
+                Assert.Equal(2, Lamp(form, 1));
                 Assert.Equal(2, Ui.Get<Label>(form, "label_LED").ImageIndex);
-                Assert.Contains("Board 31: DRAM set-up at 200MHz failed", Ui.Status(form));
+                Assert.Contains("Board 1: DRAM set-up at 200MHz failed", Ui.Status(form));
                 Ui.Close(form);
             });
         }
@@ -106,13 +105,13 @@ namespace DirectUSB.Tests
         {
             Ui.Run(() =>
             {
-                var form = Ui.Start(boards: 32);
+                var form = Ui.Start(powerUp: true);
                 Ui.Click(form, "button_Connect_Click");
-                var handle = Module1.BRALANIA_USB_Dev_Get_Handle(31);
+                var handle = Module1.BRALANIA_USB_Dev_Get_Handle(0);
                 uint data = 7;
-                Assert.Equal(_bralania_state.BRALANIA_STATE_ROM, Module1.BRALANIA_USB_Dev_Get_State(31));
+                Assert.Equal(_bralania_state.BRALANIA_STATE_ROM, Module1.BRALANIA_USB_Dev_Get_State(0));
                 Assert.True(Module1.BRALANIA_USB_Simple_Memory_Read(handle, 0x10000000, &data) < 0);
-                Assert.True(Module1.BRALANIA_USB_Memory_Write(31, 0xBC000000, 1) < 0);
+                Assert.True(Module1.BRALANIA_USB_Memory_Write(0, 0xBC000000, 1) < 0);
                 Assert.True(Module1.BRALANIA_USB_Bulk_Read(handle, 0x81FFFFFC, (sbyte*) &data, 8) < 0);
                 Assert.Equal(7u, data);
                 Assert.Contains("Write 0xBC000000 failed", Ui.Status(form));

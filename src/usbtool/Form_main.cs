@@ -2121,8 +2121,11 @@ namespace usbtool
                     break;
 
                 case 2:
-                    this.SetupFile(this.comboBox_Kernel, 2);
-                    num = this.SetupFile(this.comboBox_DSP, 3);
+                    num = this.SetupFile(this.comboBox_Kernel, 2);
+                    if ((num == 0) && (this.m_iDownloadDSP != 0))
+                    {
+                        num = this.SetupFile(this.comboBox_DSP, 3);
+                    }
                     break;
 
                 // An unknown boot type returns -1 without touching any file.
@@ -2133,7 +2136,27 @@ namespace usbtool
             return num;
         }
 
-        public int SetupFile(ComboBox combo, int file_type) => throw new NotImplementedException("issue 4");
+        /// <summary>
+        /// Hands the combo's path to the core as file type 0 boot loader, 1 firmware, 2 kernel, 3
+        /// DSP folder or 4 firmware saving target, and moves it to the front of the list. An empty
+        /// path, or a missing file or folder to read, is refused with a message.
+        /// </summary>
+        public int SetupFile(ComboBox combo, int file_type)
+        {
+            if (combo.InvokeRequired && this.Visible)
+            {
+                SetupFileDelegate method = new SetupFileDelegate(this.SetupFile);
+                return (int) base.Invoke(method, new object[] { combo, file_type });
+            }
+            string path = combo.Text.Trim();
+            if ((path == "") || ((file_type == 3) ? !Directory.Exists(path) : ((file_type != 4) && !File.Exists(path))))
+            {
+                Module1.BRALANIA_Log(Module1.BRALANIA_LOG_ERROR, string.Format("No {0} file \"{1}\"", Module1.bralania_file_names[file_type], path));
+                return -1;
+            }
+            this.SetComboBoxIndex(combo);
+            return Module1.BRALANIA_Set_File(file_type, (sbyte*) Marshal.StringToHGlobalAnsi(path).ToPointer());
+        }
 
         public int GetWriteWithEthernet()
         {
@@ -3368,7 +3391,50 @@ namespace usbtool
             }
         }
 
-        public void DownloadProcess() => throw new NotImplementedException("issue 4");
+        /// <summary>
+        /// Hands the files over, then runs one DownloadProcessDevice thread per valid device. When
+        /// they have all ended, OK shows only if every device succeeded.
+        /// </summary>
+        public void DownloadProcess()
+        {
+            this.SetState(3);
+            this.SetSerialString();
+            int ret = this.SetupBootFile();
+            if ((ret == 0) && (this.m_iBootType == 1))
+            {
+                // Boards still in their boot ROM need the boot loader before the firmware.
+                this.SetupFile(this.comboBox_BootLoader, 0);
+            }
+            uint flags = ((this.m_iPatchCheckFW != 0) ? 12u : 0u) | ((this.m_iDownloadDSP != 0) ? Module1.BRALANIA_FLAG_DSP : 0u);
+            download_param_s* param = (download_param_s*) Marshal.AllocHGlobal(0x20 * sizeof(download_param_s)).ToPointer();
+            for (int i = 0; i < 0x20; i++)
+            {
+                int* fields = (int*) (param + i);
+                fields[0] = this.m_iBootType;
+                fields[1] = (int) flags;
+                fields[2] = i;
+                fields[3] = ret;
+                this.usb_thread[i] = null;
+                if ((ret == 0) && (Module1.BRALANIA_USB_Dev_Valid(i) != 0))
+                {
+                    this.usb_thread[i] = new Thread(new ParameterizedThreadStart(this.DownloadProcessDevice));
+                    this.usb_thread[i].Start(new Download_Param { param = param + i });
+                }
+            }
+            for (int i = 0; i < 0x20; i++)
+            {
+                if (this.usb_thread[i] != null)
+                {
+                    this.usb_thread[i].Join();
+                    ret = (((int*) (param + i))[3] != 0) ? ((int*) (param + i))[3] : ret;
+                }
+            }
+            Marshal.FreeHGlobal((IntPtr) param);
+            this.ShowSerialNumber(Module1.BRALANIA_Get_FWPROG_SerNum());
+            this.EndDownload();
+            dusb_state_t state = (ret == 0) ? dusb_state_t.DUSB_STATE_OK : dusb_state_t.DUSB_STATE_FAIL;
+            this.SetState((int) state);
+        }
 
         /// <summary>
         /// Runs on one thread per device. The native struct is read as ints: [0] boot type, [1]
