@@ -333,7 +333,6 @@ internal unsafe partial class Module1
     return 0;
   }
 
-  internal static int BRALANIA_Test_Memory(int dev_idx, uint start, uint end, uint count, uint pattern, uint increment) => throw new NotImplementedException("issue 5");
   internal static sbyte* Get_Version_Msg() => throw new NotImplementedException("issue 6");
   internal static sbyte* BRALANIA_Get_Version_Type() => throw new NotImplementedException("issue 6");
   internal static int BRALANIA_Save_PTB(int dev_idx) => throw new NotImplementedException("issue 6");

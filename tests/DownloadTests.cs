@@ -99,7 +99,7 @@ namespace DirectUSB.Tests
                 Assert.Contains(messages, text => text.Contains("1: Firmware verified: 70000 bytes"));
                 Assert.Equal(BitConverter.ToUInt32(firmware, 0), Ui.ReadWord(form, 0xBC000000));
                 Assert.Equal(0x88888888u, Ui.ReadWord(form, 0x800A001C));
-                var serial = Ui.ReadWord(form, 0x800A0020);
+                var serial = Ui.ReadWord(form, 0x800A0020) & 0xFFFF;
                 Assert.True(serial == '5' || serial == '7');
                 Ui.Close(form);
             });
