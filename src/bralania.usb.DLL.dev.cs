@@ -22,6 +22,7 @@ internal unsafe partial class Module1
 
   internal static readonly bralania_usb_dev_s[] bralania_usb_dev = new bralania_usb_dev_s[32];
   internal static readonly uint[] bralania_usb_dev_task = new uint[32];
+  internal static void* bralania_usb_scan_event;
   internal static readonly string[] bralania_dramc_names =
   {
     "CFG", "EXT", "MODE", "TIM1", "TIM2", "REF", "DLL0", "DLL1", "DLL2", "DLL3", "EXT0", "EXT1", "EXT2", "EXT3", "DLLC", "DLLO",
@@ -278,6 +279,44 @@ internal unsafe partial class Module1
     return -1;
   }
 
-  internal static int BRALANIA_USB_Dev_Try_Scan() => throw new NotImplementedException("issue 6");
-  internal static int BRALANIA_USB_Dev_Signal_Scan() => throw new NotImplementedException("issue 6");
+  // Opens the boards on the bus that are not open yet, then waits up to 100 ms for the scan event.
+  internal static int BRALANIA_USB_Dev_Try_Scan()
+  {
+    usb_find_busses();
+    usb_find_devices();
+    var opened = 0;
+    for (var bus = usb_get_busses(); bus != null; bus = bus->next)
+    {
+      for (var dev = bus->devices; dev != null; dev = dev->next)
+      {
+        var slot = Array.FindIndex(bralania_usb_dev, open => open.dev == dev);
+        var free = Array.FindIndex(bralania_usb_dev, open => open.handle == null);
+        if (dev->descriptor.idVendor == BRALANIA_USB_VENDOR_ID && dev->descriptor.idProduct == BRALANIA_USB_PRODUCT_ID &&
+            slot < 0 && free >= 0 && bralania_usb_dev_open(free, dev) == 0)
+        {
+          opened++;
+        }
+      }
+    }
+
+    var scan_event = bralania_scan_event();
+    BRALANIA_OS_Wait_Event(&scan_event, 100u);
+    return opened;
+  }
+
+  internal static int BRALANIA_USB_Dev_Signal_Scan()
+  {
+    var scan_event = bralania_scan_event();
+    return BRALANIA_OS_Set_Event(&scan_event);
+  }
+
+  internal static void* bralania_scan_event()
+  {
+    if (bralania_usb_scan_event == null)
+    {
+      bralania_usb_scan_event = CreateEventW(null, 0, 0, null);
+    }
+
+    return bralania_usb_scan_event;
+  }
 }

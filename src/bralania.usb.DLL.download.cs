@@ -208,7 +208,7 @@ internal unsafe partial class Module1
     return result;
   }
 
-  // Writes, or with verify compares, length bytes at address by bulk transfer, below limit.
+  // Writes (mode 0), compares (1) or reads (2) length bytes at address by bulk transfer, below limit.
   internal static int bralania_usb_transfer(int dev_idx, uint address, sbyte* data, uint length, uint limit, int verify)
   {
     if ((ulong)address + length > limit)
@@ -229,12 +229,12 @@ internal unsafe partial class Module1
     {
       var size = Math.Min(BRALANIA_TRANSFER_SIZE, length - offset);
       if (verify == 0 ? BRALANIA_USB_Bulk_Write(handle, address + offset, data + offset, size) != 0
-                      : BRALANIA_USB_Bulk_Read(handle, address + offset, buffer, size) != 0)
+                      : BRALANIA_USB_Bulk_Read(handle, address + offset, verify == 2 ? data + offset : buffer, size) != 0)
       {
         return -1;
       }
 
-      for (uint i = 0; verify != 0 && i < size; i++)
+      for (uint i = 0; verify == 1 && i < size; i++)
       {
         if (buffer[i] != data[offset + i])
         {
@@ -333,8 +333,4 @@ internal unsafe partial class Module1
     return 0;
   }
 
-  internal static sbyte* Get_Version_Msg() => throw new NotImplementedException("issue 6");
-  internal static sbyte* BRALANIA_Get_Version_Type() => throw new NotImplementedException("issue 6");
-  internal static int BRALANIA_Save_PTB(int dev_idx) => throw new NotImplementedException("issue 6");
-  internal static int BRALANIA_Save_Kernel(int dev_idx) => throw new NotImplementedException("issue 6");
 }

@@ -3508,7 +3508,7 @@ namespace usbtool
                     break;
 
                 case 1:
-                    num = this.SetupBootFile();
+                    num = this.SetupFile(this.comboBox_FWSAVE, 4);
                     if (num == 0)
                     {
                         num = Module1.BRALANIA_Save_Kernel(index);
