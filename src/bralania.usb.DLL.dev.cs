@@ -11,6 +11,7 @@ internal unsafe partial class Module1
   internal const byte BRALANIA_USB_GO = 4;
   internal const uint BRALANIA_PLL_ADDRESS = 0xB0000000;
   internal const uint BRALANIA_DRAMC_ADDRESS = 0xB3010000;
+  internal const uint BRALANIA_MAC_ADDRESS = 0xB3020000;
   internal const uint BRALANIA_DRAM_TEST_WORD = 0x5AA5C33C;
 
   internal struct bralania_usb_dev_s

@@ -1654,6 +1654,7 @@ namespace usbtool
             this.button_USBEthernet.TabIndex = 0x15;
             this.button_USBEthernet.Text = "Choose";
             this.button_USBEthernet.UseVisualStyleBackColor = true;
+            this.button_USBEthernet.Click += new EventHandler(this.button_USBEthernet_Click);
             this.numericUpDown_USBEthernet.Location = new Point(370, 14);
             this.numericUpDown_USBEthernet.Name = "numericUpDown_USBEthernet";
             this.numericUpDown_USBEthernet.Size = new Size(0x37, 0x16);
@@ -3185,9 +3186,25 @@ namespace usbtool
             return 0;
         }
 
-        public int StartWriteMAC() => throw new NotImplementedException("issue 7");
+        public int StartWriteMAC()
+        {
+            this.button_Set.Enabled = false;
+            this.thread_flow = new Thread(new ThreadStart(this.WriteMACProcess));
+            this.thread_flow.Start();
+            this.thread_clock = new Thread(new ThreadStart(this.CalculateTime));
+            this.thread_clock.Start();
+            return 0;
+        }
 
-        public int StartReadMAC() => throw new NotImplementedException("issue 7");
+        public int StartReadMAC()
+        {
+            this.button_Get.Enabled = false;
+            this.thread_flow = new Thread(new ThreadStart(this.ReadMACProcess));
+            this.thread_flow.Start();
+            this.thread_clock = new Thread(new ThreadStart(this.CalculateTime));
+            this.thread_clock.Start();
+            return 0;
+        }
 
         /// <summary>
         /// Blocks until both the flow and clock threads end. Calling it on the UI thread while a
@@ -3518,9 +3535,109 @@ namespace usbtool
             return num;
         }
 
-        public int WriteMAC() => throw new NotImplementedException("issue 7");
+        /// <summary>
+        /// Writes the address of each checked interface (Ethernet, WIFI, USB Ethernet) into its slot
+        /// of the first board's MAC block. Negative results are returned unchanged, as in Upload.
+        /// </summary>
+        public int WriteMAC()
+        {
+            int index = Module1.BRALANIA_USB_Dev_Get_First_Index();
+            if (index < 0)
+            {
+                return index;
+            }
+            int num = Module1.BRALANIA_USB_BLD_First(index);
+            if ((num == 0) && (this.m_iWriteWithEthernet != 0))
+            {
+                num = this.WriteMACSlot(index, 0, this.textBox_Ethernet_Input, this.radioButton_Ethernet_File, this.numericUpDown_Ethernet);
+            }
+            if ((num == 0) && (this.m_iWriteWithWIFI != 0))
+            {
+                num = this.WriteMACSlot(index, 1, this.textBox_WIFI_Input, this.radioButton_WIFI_File, this.numericUpDown_WIFI);
+            }
+            if ((num == 0) && (this.m_iWriteWithUSBEthernet != 0))
+            {
+                num = this.WriteMACSlot(index, 2, this.textBox_USBEthernet_Input, this.radioButton_USBEthernet_File, this.numericUpDown_USBEthernet);
+            }
+            return num;
+        }
 
-        public int ReadMAC() => throw new NotImplementedException("issue 7");
+        /// <summary>
+        /// Reads the slot of each checked interface from the first board into its input box.
+        /// </summary>
+        public int ReadMAC()
+        {
+            int index = Module1.BRALANIA_USB_Dev_Get_First_Index();
+            if (index < 0)
+            {
+                return index;
+            }
+            int num = Module1.BRALANIA_USB_BLD_First(index);
+            if ((num == 0) && (this.m_iWriteWithEthernet != 0))
+            {
+                num = this.ReadMACSlot(index, 0, this.textBox_Ethernet_Input);
+            }
+            if ((num == 0) && (this.m_iWriteWithWIFI != 0))
+            {
+                num = this.ReadMACSlot(index, 1, this.textBox_WIFI_Input);
+            }
+            if ((num == 0) && (this.m_iWriteWithUSBEthernet != 0))
+            {
+                num = this.ReadMACSlot(index, 2, this.textBox_USBEthernet_Input);
+            }
+            return num;
+        }
+
+        /// <summary>
+        /// The input must be six hex bytes separated by ':' or '-'. In file mode a written address
+        /// moves the spinner to the file's next line.
+        /// </summary>
+        private int WriteMACSlot(int index, int slot, TextBox input, RadioButton file, NumericUpDown updown)
+        {
+            string text = this.GetTextBox(input).Trim();
+            string[] parts = text.Split(new char[] { ':', '-' });
+            byte[] mac = new byte[8];
+            for (int i = 0; i < 6; i++)
+            {
+                if ((parts.Length != 6) || (parts[i].Length != 2) || !byte.TryParse(parts[i], System.Globalization.NumberStyles.HexNumber, null, out mac[i]))
+                {
+                    Module1.BRALANIA_Log(Module1.BRALANIA_LOG_ERROR, string.Format("\"{0}\" is not a MAC address", text));
+                    return -1;
+                }
+            }
+            uint address = Module1.BRALANIA_MAC_ADDRESS + (uint) (slot * 8);
+            int num = Module1.BRALANIA_USB_Memory_Write(index, address, BitConverter.ToUInt32(mac, 0));
+            if (num == 0)
+            {
+                num = Module1.BRALANIA_USB_Memory_Write(index, address + 4, BitConverter.ToUInt32(mac, 4));
+            }
+            if (num == 0)
+            {
+                Module1.BRALANIA_Log(Module1.BRALANIA_LOG_INFO, string.Format("MAC {0} written at 0x{1:X8}", text, address));
+                if (file.Checked && (this.GetNumericUpDown(updown) < updown.Maximum))
+                {
+                    this.SetNumericUpDown(updown, this.GetNumericUpDown(updown) + 1);
+                }
+            }
+            return num;
+        }
+
+        private int ReadMACSlot(int index, int slot, TextBox input)
+        {
+            uint address = Module1.BRALANIA_MAC_ADDRESS + (uint) (slot * 8);
+            void* handle = Module1.BRALANIA_USB_Dev_Get_Handle(index);
+            uint low;
+            uint high;
+            if ((Module1.BRALANIA_USB_Simple_Memory_Read(handle, address, &low) != 0) || (Module1.BRALANIA_USB_Simple_Memory_Read(handle, address + 4, &high) != 0))
+            {
+                return -1;
+            }
+            byte[] mac = BitConverter.GetBytes(((ulong) high << 32) | low);
+            string text = BitConverter.ToString(mac, 0, 6).Replace('-', ':');
+            this.SetTextBox(input, text);
+            Module1.BRALANIA_Log(Module1.BRALANIA_LOG_INFO, string.Format("MAC {0} read at 0x{1:X8}", text, address));
+            return 0;
+        }
 
         /// <summary>
         /// Test parameters are read once, so every device gets the same range, count, pattern, and
@@ -4239,6 +4356,12 @@ namespace usbtool
         {
             this.SetupText(this.textBox_WIFI_File);
             this.SetMacFile(this.textBox_WIFI_File, this.numericUpDown_WIFI, this.textBox_WIFI_Input);
+        }
+
+        private void button_USBEthernet_Click(object sender, EventArgs e)
+        {
+            this.SetupText(this.textBox_USBEthernet_File);
+            this.SetMacFile(this.textBox_USBEthernet_File, this.numericUpDown_USBEthernet, this.textBox_USBEthernet_Input);
         }
 
         private void numericUpDown_Ethernet_ValueChanged(object sender, EventArgs e)
