@@ -20,7 +20,7 @@ internal unsafe partial class Module1
   // The files that the window hands over: 0 boot loader, 1 firmware, 2 kernel, 3 DSP folder,
   // 4 firmware saving target.
   internal static readonly sbyte*[] bralania_file = new sbyte*[5];
-  internal static readonly string[] bralania_file_names = { "boot loader", "firmware", "kernel", "DSP folder", "firmware saving" };
+  internal static readonly string[] bralania_file_names = { "boot loader file", "firmware file", "kernel file", "DSP folder", "firmware saving file" };
   internal static sbyte* bralania_fwprog_result;
 
   internal static int BRALANIA_Set_File(int file_type, sbyte* path)
@@ -168,7 +168,7 @@ internal unsafe partial class Module1
     var path = bralania_file[file_type];
     if (path == null || *path == 0)
     {
-      BRALANIA_Log(BRALANIA_LOG_ERROR, $"No {bralania_file_names[file_type]} file");
+      BRALANIA_Log(BRALANIA_LOG_ERROR, $"No {bralania_file_names[file_type]}");
       return -1;
     }
 

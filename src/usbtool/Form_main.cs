@@ -2152,11 +2152,14 @@ namespace usbtool
             string path = combo.Text.Trim();
             if ((path == "") || ((file_type == 3) ? !Directory.Exists(path) : ((file_type != 4) && !File.Exists(path))))
             {
-                Module1.BRALANIA_Log(Module1.BRALANIA_LOG_ERROR, string.Format("No {0} file \"{1}\"", Module1.bralania_file_names[file_type], path));
+                Module1.BRALANIA_Log(Module1.BRALANIA_LOG_ERROR, string.Format("No {0} \"{1}\"", Module1.bralania_file_names[file_type], path));
                 return -1;
             }
             this.SetComboBoxIndex(combo);
-            return Module1.BRALANIA_Set_File(file_type, (sbyte*) Marshal.StringToHGlobalAnsi(path).ToPointer());
+            IntPtr text = Marshal.StringToHGlobalAnsi(path);
+            int ret = Module1.BRALANIA_Set_File(file_type, (sbyte*) text.ToPointer());
+            Marshal.FreeHGlobal(text);
+            return ret;
         }
 
         public int GetWriteWithEthernet()
