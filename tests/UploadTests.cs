@@ -6,7 +6,11 @@ namespace DirectUSB.Tests
 {
     public class UploadTests
     {
-        private static readonly byte[] Firmware = System.Text.Encoding.ASCII.GetBytes("FW 1.0\0").Concat(Enumerable.Range(0, 1000).Select(i => (byte) i)).ToArray();
+        /// <summary>
+        /// Programming writes over the flash without erasing it, so this is the largest firmware
+        /// that any test programs.
+        /// </summary>
+        private static readonly byte[] Firmware = System.Text.Encoding.ASCII.GetBytes("FW 1.0\0").Concat(Enumerable.Range(0, 100000).Select(i => (byte) (i % 251))).ToArray();
 
         private static usbtool.Form_main StartProgrammed()
         {
