@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
@@ -124,28 +123,25 @@ internal unsafe partial class Module1
   // Saves or restores the boot type, options, memory test and target fields in setting.ini.
   internal static int acy(bralania_main* main, int isSave)
   {
-    var file = (char*)Marshal.StringToHGlobalUni(new string(bralania_main_get_program_path(main)) + "\\setting.ini");
-    var app = (char*)Marshal.StringToHGlobalUni("Main");
-    var buffer = stackalloc char[32];
-    foreach (var field in new[] { 23, 24, 25, 66, 70, 71, 72, 73, 74, 75, 76 })
+    var buffer = stackalloc char[16];
+    fixed (char* app = "Main", file = new string(bralania_main_get_program_path(main)) + "\\setting.ini")
     {
-      var key = (char*)Marshal.StringToHGlobalUni("Field" + field);
-      if (isSave != 0)
+      foreach (var field in new[] { 23, 24, 25, 66, 70, 71, 72, 73, 74, 75, 76 })
       {
-        var val = (char*)Marshal.StringToHGlobalUni(((uint)*((int*)main + field)).ToString());
-        WritePrivateProfileStringW(app, key, val, file);
-        Marshal.FreeHGlobal((IntPtr)val);
+        fixed (char* key = "Field" + field, val = ((uint)*((int*)main + field)).ToString())
+        {
+          if (isSave != 0)
+          {
+            WritePrivateProfileStringW(app, key, val, file);
+          }
+          else if (GetPrivateProfileStringW(app, key, val, buffer, 16u, file) != 0)
+          {
+            *((int*)main + field) = (int)uint.Parse(new string(buffer));
+          }
+        }
       }
-      else if (GetPrivateProfileStringW(app, key, null, buffer, 32u, file) != 0)
-      {
-        *((int*)main + field) = (int)uint.Parse(new string(buffer));
-      }
-
-      Marshal.FreeHGlobal((IntPtr)key);
     }
 
-    Marshal.FreeHGlobal((IntPtr)file);
-    Marshal.FreeHGlobal((IntPtr)app);
     return 0;
   }
 }
