@@ -1,8 +1,7 @@
 /* win32.c - stand-in for the Windows system DLLs (msvcrt, kernel32, user32,
  * shell32, version) that Mono on Linux lacks.  It holds only the functions the
  * program calls at run time; plain libc names (strstr, malloc, ...) are found
- * through this library's libc dependency.
- * Build: gcc -shared -fPIC -O2 -o libwin32.so stubs/win32.c -ldl -lpthread */
+ * through this library's libc dependency. The build makes it win32.so beside the program. */
 #define _GNU_SOURCE
 #include <ctype.h>
 #include <dlfcn.h>
@@ -29,9 +28,6 @@ int _cprintf(const char *fmt, ...)
     return fflush(stdout), n;
 }
 int64_t _time64(int64_t *t) { int64_t now = time(NULL); if (t) *t = now; return now; }
-struct tm *_localtime64(const int64_t *t) { time_t tt = (time_t)*t; return localtime(&tt); }
-int _strnicmp(const char *a, const char *b, size_t n) { return strncasecmp(a, b, n); }
-char *_strlwr(char *s) { for (char *p = s; *p; p++) *p = (char)tolower((unsigned char)*p); return s; }
 
 /* fopen accepting Windows paths ("dir\\file"); mode "rb"/"wb" passes through. */
 FILE *fopen(const char *path, const char *mode)
@@ -184,12 +180,6 @@ done:
 
 /* ---- kernel32: mutexes, events, threads ---- */
 uint32_t GetCurrentThreadId(void) { return (uint32_t)syscall(SYS_gettid); }
-void Sleep(uint32_t ms)
-{
-    struct timespec t = { ms / 1000, (long)(ms % 1000) * 1000000L };
-    while (nanosleep(&t, &t) && errno == EINTR) {}
-}
-void _sleep(uint32_t ms) { Sleep(ms); }
 
 typedef struct obj {
     struct obj *next;
@@ -256,17 +246,16 @@ int ReleaseMutex(void *h)
     return ok;
 }
 
-static int set_event(void *h, int state)
+int SetEvent(void *h)
 {
     obj *o = find_obj(h, 0);
     if (!o || o->is_mutex) return 0;
     pthread_mutex_lock(&o->m);
-    if ((o->state = state)) pthread_cond_broadcast(&o->c);
+    o->state = 1;
+    pthread_cond_broadcast(&o->c);
     pthread_mutex_unlock(&o->m);
     return 1;
 }
-int SetEvent(void *h) { return set_event(h, 1); }
-int ResetEvent(void *h) { return set_event(h, 0); }
 
 uint32_t WaitForSingleObject(void *h, uint32_t ms)
 {
