@@ -209,7 +209,7 @@ internal unsafe partial class Module1
   }
 
   // Writes (mode 0), compares (1) or reads (2) length bytes at address by bulk transfer, below limit.
-  internal static int bralania_usb_transfer(int dev_idx, uint address, sbyte* data, uint length, uint limit, int verify)
+  internal static int bralania_usb_transfer(int dev_idx, uint address, sbyte* data, uint length, uint limit, int mode)
   {
     if ((ulong)address + length > limit)
     {
@@ -228,13 +228,13 @@ internal unsafe partial class Module1
     for (uint offset = 0; offset < length; offset += BRALANIA_TRANSFER_SIZE)
     {
       var size = Math.Min(BRALANIA_TRANSFER_SIZE, length - offset);
-      if (verify == 0 ? BRALANIA_USB_Bulk_Write(handle, address + offset, data + offset, size) != 0
-                      : BRALANIA_USB_Bulk_Read(handle, address + offset, verify == 2 ? data + offset : buffer, size) != 0)
+      if (mode == 0 ? BRALANIA_USB_Bulk_Write(handle, address + offset, data + offset, size) != 0
+                      : BRALANIA_USB_Bulk_Read(handle, address + offset, mode == 2 ? data + offset : buffer, size) != 0)
       {
         return -1;
       }
 
-      for (uint i = 0; verify == 1 && i < size; i++)
+      for (uint i = 0; mode == 1 && i < size; i++)
       {
         if (buffer[i] != data[offset + i])
         {
