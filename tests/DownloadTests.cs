@@ -156,6 +156,25 @@ namespace DirectUSB.Tests
         }
 
         [Fact]
+        public void ASecondDroppedFileReplacesTheFirst()
+        {
+            Ui.Run(() =>
+            {
+                var form = Ui.Start();
+                var box = Ui.Get<ComboBox>(form, "comboBox_BootLoader");
+                foreach (var file in new[] { Ui.WriteFile("one.bin", Bytes(2048, 1)), Ui.WriteFile("two.bin", Bytes(1024, 1)) })
+                {
+                    var data = new DataObject(DataFormats.FileDrop, new[] { file });
+                    Ui.Call(form, "comboBox_BootLoader_DragDrop", box, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                }
+                Assert.Equal(Path.Combine(Ui.Folder, "two.bin"), box.Text);
+                Download(form, 0);
+                Assert.Contains("two.bin: 1024 bytes at 0x80000000", Ui.Status(form));
+                Ui.Close(form);
+            });
+        }
+
+        [Fact]
         public void UcodeFilesFollowEachOtherFromRAMStartAndStopAtRAMSize()
         {
             Ui.Run(() =>

@@ -3112,6 +3112,7 @@ namespace usbtool
                 combo.Items.RemoveAt(index);
                 combo.Items.Insert(0, fileName);
             }
+            combo.SelectedIndex = -1;
             combo.SelectedIndex = 0;
             // The open-file dialog can change the process's current directory. This restores it to
             // the program folder that relative paths depend on.
@@ -3324,6 +3325,7 @@ namespace usbtool
                         box.Items.RemoveAt(index);
                         box.Items.Insert(0, data[0]);
                     }
+                    box.SelectedIndex = -1;
                     box.SelectedIndex = 0;
                 }
                 catch (Exception)
@@ -3817,6 +3819,7 @@ namespace usbtool
                     this.comboBox_DSP.Items.RemoveAt(index);
                     this.comboBox_DSP.Items.Insert(0, fullPath);
                 }
+                this.comboBox_DSP.SelectedIndex = -1;
                 this.comboBox_DSP.SelectedIndex = 0;
             }
         }
@@ -4447,6 +4450,7 @@ namespace usbtool
                 if (keyCode == Keys.A)
                 {
                     this.textBox_status.SelectAll();
+                    e.SuppressKeyPress = true;
                 }
                 else if (keyCode == Keys.C)
                 {
