@@ -140,8 +140,15 @@ internal unsafe partial class Module1
     return BRALANIA_USB_Dev_Valid(dev_idx) != 0 ? bralania_usb_dev[dev_idx].init_dram : -1;
   }
 
+  // The slot bound to the calling thread when it is valid, else the first valid slot.
   internal static int BRALANIA_USB_Dev_Get_First_Index()
   {
+    var bound = BRALANIA_USB_Dev_Get_Task_Index();
+    if (BRALANIA_USB_Dev_Valid(bound) != 0)
+    {
+      return bound;
+    }
+
     for (var i = 0; i < 32; i++)
     {
       if (BRALANIA_USB_Dev_Valid(i) != 0)

@@ -17,6 +17,9 @@ internal unsafe partial class Module1
   internal static sbyte* serial_uuid;
   internal static sbyte* bralania_serial_text;
 
+  // The serial text of the board that the calling download thread programs; null elsewhere.
+  [ThreadStatic] internal static string bralania_task_serial;
+
   // The files that the window hands over: 0 boot loader, 1 firmware, 2 kernel, 3 DSP folder,
   // 4 firmware saving target.
   internal static readonly sbyte*[] bralania_file = new sbyte*[5];
@@ -264,7 +267,7 @@ internal unsafe partial class Module1
     uint* data;
     uint count;
     form_get_pre_download_data(form, &data, &count);
-    var serial = new string(BRALANIA_Get_FWPROG_SerNum());
+    var serial = bralania_task_serial ?? new string(BRALANIA_Get_FWPROG_SerNum());
     var length = count * 4 + (uint)serial.Length + 1;
     var block = (sbyte*)malloc(length);
     Buffer.MemoryCopy(data, block, length, count * 4);

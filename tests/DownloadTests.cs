@@ -80,7 +80,7 @@ namespace DirectUSB.Tests
         {
             Ui.Run(() =>
             {
-                var form = Ui.Start(boards: 2);
+                var form = Ui.Start(boards: 2, powerUp: true);
                 var messages = Ui.DismissMessages(form);
                 var firmware = Bytes(70000, 5);
                 Ui.SetText(form, "comboBox_BootLoader", Ui.WriteFile("bld.bin", Bytes(16, 1)));
@@ -99,8 +99,12 @@ namespace DirectUSB.Tests
                 Assert.Contains(messages, text => text.Contains("1: Firmware verified: 70000 bytes"));
                 Assert.Equal(BitConverter.ToUInt32(firmware, 0), Ui.ReadWord(form, 0xBC000000));
                 Assert.Equal(0x88888888u, Ui.ReadWord(form, 0x800A001C));
-                var serial = Ui.ReadWord(form, 0x800A0020) & 0xFFFF;
-                Assert.True(serial == '5' || serial == '7');
+                for (int i = 0; i < 2; i++)
+                {
+                    uint serial;
+                    Module1.BRALANIA_USB_Simple_Memory_Read(Module1.BRALANIA_USB_Dev_Get_Handle(i), 0x800A0020, &serial);
+                    Assert.Equal("57"[i], (char) (serial & 0xFFFF));
+                }
                 Ui.Close(form);
             });
         }

@@ -6,11 +6,11 @@ namespace DirectUSB.Tests
 {
     public class MacTests
     {
-        private static Form_main StartWithBootLoader()
+        /// <summary>Boards in their boot ROM, with a boot loader named but not yet handed over.</summary>
+        private static Form_main StartWithBootLoader(int boards = 1)
         {
-            var form = Ui.Start();
-            Ui.SetText(form, "comboBox_BootLoader", Ui.WriteFile("bld.bin", new byte[16]));
-            Assert.Equal(0, form.SetupFile(Ui.Get<ComboBox>(form, "comboBox_BootLoader"), 0));
+            var form = Ui.Start(boards: boards, powerUp: true);
+            Ui.SetText(form, "comboBox_BootLoader", Ui.WriteFile("mac-bld.bin", new byte[16]));
             return form;
         }
 
@@ -26,6 +26,7 @@ namespace DirectUSB.Tests
                 Ui.SetText(form, "textBox_WIFI_Input", "00-11-22-33-44-66");
                 Ui.ClickAndWait(form, "button_Set_Click", "button_Set");
                 Assert.Equal(1, form.GetState());
+                Assert.Contains("mac-bld.bin: 16 bytes at 0x80000000", Ui.Status(form));
                 Ui.SetText(form, "textBox_Ethernet_Input", "");
                 Ui.SetText(form, "textBox_WIFI_Input", "");
                 Ui.ClickAndWait(form, "button_Get_Click", "button_Get");
@@ -41,7 +42,7 @@ namespace DirectUSB.Tests
         {
             Ui.Run(() =>
             {
-                var form = StartWithBootLoader();
+                var form = StartWithBootLoader(2);
                 Ui.DismissMessages(form);
                 Ui.Get<TabControl>(form, "tabControl").SelectedTab = Ui.Get<TabPage>(form, "tabPage_Mac");
                 form.SetWriteWithUSBEthernet(1);
@@ -52,9 +53,11 @@ namespace DirectUSB.Tests
                 Assert.Equal("00:AA:BB:CC:DD:01", Ui.Text(form, "textBox_USBEthernet_Input"));
                 Ui.ClickAndWait(form, "button_Set_Click", "button_Set");
                 Ui.Pump();
-                Assert.Equal(2, form.GetNumericUpDown(Ui.Get<NumericUpDown>(form, "numericUpDown_USBEthernet")));
-                Assert.Equal("00:AA:BB:CC:DD:02", Ui.Text(form, "textBox_USBEthernet_Input"));
-                Assert.Equal(0xCCBBAA00u, Ui.ReadWord(form, 0xB3020010));
+                Assert.Equal(3, form.GetNumericUpDown(Ui.Get<NumericUpDown>(form, "numericUpDown_USBEthernet")));
+                Assert.Equal("00:AA:BB:CC:DD:03", Ui.Text(form, "textBox_USBEthernet_Input"));
+                Ui.ReadWord(form, 0xB3020014);
+                Assert.Contains("0: 0xB3020014: 0x000001DD", Ui.Status(form));
+                Assert.Contains("1: 0xB3020014: 0x000002DD", Ui.Status(form));
                 Ui.Close(form);
             });
         }

@@ -3183,6 +3183,8 @@ namespace usbtool
         public int StartUpload()
         {
             this.button_Upload.Enabled = false;
+            // Boards still in their boot ROM need the boot loader first, as in DownloadProcess.
+            this.SetupFile(this.comboBox_BootLoader, 0);
             this.thread_flow = new Thread(new ThreadStart(this.UploadProcess));
             this.thread_flow.Start();
             this.thread_clock = new Thread(new ThreadStart(this.CalculateTime));
@@ -3193,6 +3195,7 @@ namespace usbtool
         public int StartWriteMAC()
         {
             this.button_Set.Enabled = false;
+            this.SetupFile(this.comboBox_BootLoader, 0);
             this.thread_flow = new Thread(new ThreadStart(this.WriteMACProcess));
             this.thread_flow.Start();
             this.thread_clock = new Thread(new ThreadStart(this.CalculateTime));
@@ -3203,6 +3206,7 @@ namespace usbtool
         public int StartReadMAC()
         {
             this.button_Get.Enabled = false;
+            this.SetupFile(this.comboBox_BootLoader, 0);
             this.thread_flow = new Thread(new ThreadStart(this.ReadMACProcess));
             this.thread_flow.Start();
             this.thread_clock = new Thread(new ThreadStart(this.CalculateTime));
@@ -3420,7 +3424,6 @@ namespace usbtool
         public void DownloadProcess()
         {
             this.SetState(3);
-            this.SetSerialString();
             int ret = this.SetupBootFile();
             if ((ret == 0) && (this.m_iBootType == 1))
             {
@@ -3429,6 +3432,7 @@ namespace usbtool
             }
             uint flags = ((this.m_iPatchCheckFW != 0) ? 12u : 0u) | ((this.m_iDownloadDSP != 0) ? Module1.BRALANIA_FLAG_DSP : 0u);
             download_param_s* param = (download_param_s*) Marshal.AllocHGlobal(0x20 * sizeof(download_param_s)).ToPointer();
+            uint serial = Module1.serial_number;
             for (int i = 0; i < 0x20; i++)
             {
                 int* fields = (int*) (param + i);
@@ -3439,7 +3443,12 @@ namespace usbtool
                 this.usb_thread[i] = null;
                 if ((ret == 0) && (Module1.BRALANIA_USB_Dev_Valid(i) != 0))
                 {
-                    this.usb_thread[i] = new Thread(new ParameterizedThreadStart(this.DownloadProcessDevice));
+                    // The threads run side by side, so each board's serial text is fixed before they
+                    // start: a new UUID, or the number that firmware programming reaches by then.
+                    this.SetSerialString();
+                    string text = (Module1.serial_uuid != null) ? new string(Module1.serial_uuid) : serial.ToString();
+                    serial += (this.m_iBootType == 1) ? Module1.serial_increase_step : 0u;
+                    this.usb_thread[i] = new Thread(data => { Module1.bralania_task_serial = text; this.DownloadProcessDevice(data); });
                     this.usb_thread[i].Start(new Download_Param { param = param + i });
                 }
             }
@@ -3542,7 +3551,7 @@ namespace usbtool
 
         /// <summary>
         /// Writes the address of each checked interface (Ethernet, WIFI, USB Ethernet) into its slot
-        /// of the first board's MAC block. Negative results are returned unchanged, as in Upload.
+        /// of the bound board's MAC block. Negative results are returned unchanged, as in Upload.
         /// </summary>
         public int WriteMAC()
         {
@@ -3568,7 +3577,7 @@ namespace usbtool
         }
 
         /// <summary>
-        /// Reads the slot of each checked interface from the first board into its input box.
+        /// Reads the slot of each checked interface from the bound board into its input box.
         /// </summary>
         public int ReadMAC()
         {
