@@ -12,6 +12,7 @@ internal unsafe partial class Module1
   internal static uint serial_number;
   internal static uint initial_serial_number;
   internal static uint serial_increase_step = 1;
+  internal static readonly object serial_lock = new object();
 
   // Set by the window in UUID mode; null in customized mode.
   internal static sbyte* serial_uuid;

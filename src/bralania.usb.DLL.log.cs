@@ -51,7 +51,9 @@ internal unsafe partial class Module1
     }
     else if (BRALANIA_OS_Wait_Mutex(bralania_msg_mutex, uint.MaxValue) == bralania_wait_t.BRALANIA_WAIT_OK)
     {
-      _cprintf(text);
+      var line = (sbyte*)Marshal.StringToHGlobalAnsi(new string(text).Replace("%", "%%"));
+      _cprintf(line);
+      Marshal.FreeHGlobal((IntPtr)line);
       BRALANIA_OS_Release_Mutex(bralania_msg_mutex);
     }
 

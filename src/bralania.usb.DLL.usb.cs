@@ -763,6 +763,8 @@ internal unsafe partial class Module1
       {
         return 0;
       }
+
+      num = -1;
     }
 
     return num;
@@ -798,6 +800,8 @@ internal unsafe partial class Module1
       {
         return 0;
       }
+
+      num = -1;
     }
 
     return num;
@@ -814,6 +818,8 @@ internal unsafe partial class Module1
       {
         return 0;
       }
+
+      num = -1;
     }
 
     return num;
@@ -896,7 +902,10 @@ internal unsafe partial class Module1
     var num4 = BRALANIA_USB_Download(num3, num, num2);
     if (num4 == 0 && num == (_boot_type_t)1)
     {
-      serial_number += serial_increase_step;
+      lock (serial_lock)
+      {
+        serial_number += serial_increase_step;
+      }
       if ((num2 & 4) != 0)
       {
         num4 = BRALANIA_USB_Check_FWPROG(num3);
@@ -932,7 +941,7 @@ internal unsafe partial class Module1
       if (BRALANIA_USB_Dev_Valid(num6) != 0)
       {
         BRALANIA_USB_Dev_Bind_Task(num6);
-        num7 = BRALANIA_Test_Memory(num6, num, num2, num3, num4, num5);
+        num7 |= BRALANIA_Test_Memory(num6, num, num2, num3, num4, num5);
       }
 
       num6++;
@@ -956,15 +965,15 @@ internal unsafe partial class Module1
 
   internal static int readline(sbyte* str, _iobuf* pf)
   {
-    var c = (sbyte)fgetc(pf);
+    var c = fgetc(pf);
     var num = 0;
     if (c != 10)
     {
       while (c != -1)
       {
-        *(sbyte*)((nint)str + num) = c;
+        *(sbyte*)((nint)str + num) = (sbyte)c;
         num++;
-        c = (sbyte)fgetc(pf);
+        c = fgetc(pf);
         if (c == 10)
         {
           break;

@@ -129,6 +129,10 @@ namespace DirectUSB.Tests
                 Assert.Contains("b.bin: 8 bytes at 0x80100070", Ui.Status(form));
                 Assert.Contains("Run from 0x80100000", Ui.Status(form));
                 Assert.Equal(BitConverter.ToUInt32(Bytes(8, 2), 0), Ui.ReadWord(form, 0x80100070));
+                Ui.SetText(form, "comboBox_Kernel", Path.Combine(Ui.Folder, "missing.bin"));
+                Download(form, 2);
+                Assert.Equal(2, form.GetState());
+                Assert.Contains("No kernel file", Ui.Status(form));
                 Ui.Close(form);
             });
         }
@@ -194,6 +198,15 @@ namespace DirectUSB.Tests
                 Assert.Contains("memd.bin: 128 bytes at 0x80200080", Ui.Status(form));
                 Assert.Contains("4 bytes at 0x80200100 do not fit below 0x80200100", Ui.Status(form));
                 Assert.Equal(2, form.GetState());
+                var names = stackalloc sbyte[16];
+                for (var i = 0; i < 16; i++)
+                {
+                    names[i] = (sbyte) 'x';
+                }
+                Ui.SetText(form, "textBox_Code", "0123456789");
+                form.GetFileInfo(names, null, null, null, 8);
+                Assert.Equal("0123456", new string(names));
+                Assert.Equal((sbyte) 'x', names[8]);
                 Ui.Close(form);
             });
         }

@@ -58,6 +58,30 @@ namespace DirectUSB.Tests
                 Ui.ReadWord(form, 0xB3020014);
                 Assert.Contains("0: 0xB3020014: 0x000001DD", Ui.Status(form));
                 Assert.Contains("1: 0xB3020014: 0x000002DD", Ui.Status(form));
+                Ui.SetText(form, "textBox_USBEthernet_File", Ui.WriteFile("none.txt", new byte[0]));
+                Ui.Get<Button>(form, "button_USBEthernet").PerformClick();
+                Ui.Pump();
+                Assert.Equal(0, form.GetNumericUpDown(Ui.Get<NumericUpDown>(form, "numericUpDown_USBEthernet")));
+                Ui.Close(form);
+            });
+        }
+
+        [Fact]
+        public void ABoardThatFailsFailsSetAndGetWhenALaterBoardPasses()
+        {
+            Ui.Run(() =>
+            {
+                var form = StartWithBootLoader(2);
+                form.SetWriteWithEthernet(1);
+                Ui.SetText(form, "textBox_Ethernet_Input", "00:11:22:33:44:55");
+                Ui.Click(form, "button_Connect_Click");
+                form.SetupFile(Ui.Get<ComboBox>(form, "comboBox_BootLoader"), 0);
+                Module1.BRALANIA_USB_Memory_Write(0, 0xB3010000, 0);
+                form.WriteMACProcess();
+                Assert.Contains("1: MAC 00:11:22:33:44:55 written", Ui.Status(form));
+                Assert.Equal(2, form.GetState());
+                form.ReadMACProcess();
+                Assert.Equal(2, form.GetState());
                 Ui.Close(form);
             });
         }

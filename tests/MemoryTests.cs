@@ -1,3 +1,4 @@
+using usbtool;
 using Xunit;
 
 namespace DirectUSB.Tests
@@ -53,6 +54,11 @@ namespace DirectUSB.Tests
                 Assert.Equal(2, form.GetState());
                 Assert.Contains("0: Write of 65536 bytes at 0x82000000 failed", Ui.Status(form));
                 Assert.Contains("0: Memory test failed", Ui.Status(form));
+                form.SetEA("0x80100000");
+                Module1.BRALANIA_USB_Memory_Write(0, 0xB3010000, 0);
+                form.MemTestProcess();
+                Assert.Contains("1: Memory test passed", Ui.Status(form));
+                Assert.Equal(2, form.GetState());
                 Ui.Close(form);
             });
         }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using usbtool;
 using Xunit;
 
 namespace DirectUSB.Tests
@@ -69,6 +70,25 @@ namespace DirectUSB.Tests
                 Ui.ClickAndWait(form, "button_Upload_Click", "button_Upload");
                 Assert.Equal(2, form.GetState());
                 Assert.Contains("No firmware saving file \"\"", Ui.Status(form));
+                Ui.Close(form);
+            });
+        }
+
+        [Fact]
+        public void ABoardThatFailsFailsTheUploadWhenALaterBoardPasses()
+        {
+            Ui.Run(() =>
+            {
+                var form = Ui.Start(boards: 2, powerUp: true);
+                Ui.DismissMessages(form);
+                Ui.SetText(form, "comboBox_BootLoader", Ui.WriteFile("bld.bin", new byte[16]));
+                Ui.Click(form, "button_Connect_Click");
+                form.SetupFile(Ui.Get<System.Windows.Forms.ComboBox>(form, "comboBox_BootLoader"), 0);
+                Module1.BRALANIA_USB_Memory_Write(0, 0xB3010000, 0);
+                form.SetUploadType(0);
+                form.UploadProcess();
+                Assert.Contains("1: Saved 512 bytes", Ui.Status(form));
+                Assert.Equal(2, form.GetState());
                 Ui.Close(form);
             });
         }

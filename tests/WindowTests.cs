@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using usbtool;
 using Xunit;
@@ -8,6 +9,30 @@ namespace DirectUSB.Tests
 {
     public unsafe class WindowTests
     {
+        [DllImport("libc")]
+        private static extern int dup(int fd);
+
+        [DllImport("libc")]
+        private static extern int dup2(int fd, int target);
+
+        [DllImport("libc")]
+        private static extern int fflush(IntPtr stream);
+
+        /// <summary>What native code prints on standard output while the action runs.</summary>
+        private static string NativeOutput(Action action)
+        {
+            var path = Path.Combine(Ui.Folder, "stdout.txt");
+            var saved = dup(1);
+            using (var file = File.Create(path))
+            {
+                dup2((int) file.SafeFileHandle.DangerousGetHandle(), 1);
+                action();
+                fflush(IntPtr.Zero);
+                dup2(saved, 1);
+            }
+            return File.ReadAllText(path);
+        }
+
         [Fact]
         public void StartsWithBoardsAndClosesSavingSettings()
         {
@@ -75,6 +100,11 @@ namespace DirectUSB.Tests
                 Assert.DoesNotContain("info line", Ui.Status(form));
                 Assert.Contains("error line\r\n", Ui.Status(form));
                 Assert.Contains("debug line\r\n", Ui.Status(form));
+                var status = Ui.Get<TextBox>(form, "textBox_status");
+                status.Clear();
+                Ui.Call(form, "textBox_status_KeyDown", status, new KeyEventArgs(Keys.Control | Keys.C));
+                form.Hide();
+                Assert.EndsWith("fw%20file.bin\r\n", NativeOutput(() => Module1.BRALANIA_Log(Module1.BRALANIA_LOG_ERROR, "fw%20file.bin")));
                 Ui.Close(form);
             });
         }

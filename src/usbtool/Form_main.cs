@@ -267,7 +267,10 @@ namespace usbtool
             else
             {
                 // While the form is hidden, messages go to the console instead of the status box.
-                Module1._cprintf((sbyte*) Marshal.StringToHGlobalAnsi(msg).ToPointer());
+                // _cprintf takes its text as a format, so a '%' in the message is doubled.
+                IntPtr text = Marshal.StringToHGlobalAnsi(msg.Replace("%", "%%"));
+                Module1._cprintf((sbyte*) text.ToPointer());
+                Marshal.FreeHGlobal(text);
             }
         }
 
@@ -1980,14 +1983,17 @@ namespace usbtool
             for (int i = 0; i < cb.Items.Count; i++)
             {
                 sbyte* item = (sbyte*) Marshal.StringToHGlobalAnsi(cb.Items[i].ToString()).ToPointer();
+                sbyte* match = Module1.strstr(item, text);
+                Marshal.FreeHGlobal((IntPtr) item);
                 // strstr returning the item itself means the item starts with str, so "400"
                 // selects "400MHz". The first match wins.
-                if (Module1.strstr(item, text) == item)
+                if (match == item)
                 {
                     cb.SelectedIndex = i;
                     break;
                 }
             }
+            Marshal.FreeHGlobal((IntPtr) text);
         }
 
         public void SetFQ(string str)
@@ -2647,56 +2653,66 @@ namespace usbtool
         }
 
         /// <summary>
-        /// Each non-null buffer receives the ANSI text of its box, terminator included.
+        /// Each non-null buffer receives the ANSI text of its box, cut to buf_size - 1 bytes, and a
+        /// terminator.
         /// </summary>
         public void GetFileInfo(sbyte* code, sbyte* memd, sbyte* sub1, sbyte* data, uint buf_size)
         {
+            IntPtr text;
             sbyte* source;
             sbyte* target;
             sbyte ch;
             if (code != null)
             {
-                source = (sbyte*) Marshal.StringToHGlobalAnsi(this.textBox_Code.Text).ToPointer();
+                text = Marshal.StringToHGlobalAnsi(this.textBox_Code.Text);
+                source = (sbyte*) text.ToPointer();
                 target = code;
                 do
                 {
-                    ch = *source++;
+                    ch = (target < code + buf_size - 1) ? *source++ : (sbyte) 0;
                     *target++ = ch;
                 }
                 while (ch != 0);
+                Marshal.FreeHGlobal(text);
             }
             if (memd != null)
             {
-                source = (sbyte*) Marshal.StringToHGlobalAnsi(this.textBox_Memd.Text).ToPointer();
+                text = Marshal.StringToHGlobalAnsi(this.textBox_Memd.Text);
+                source = (sbyte*) text.ToPointer();
                 target = memd;
                 do
                 {
-                    ch = *source++;
+                    ch = (target < memd + buf_size - 1) ? *source++ : (sbyte) 0;
                     *target++ = ch;
                 }
                 while (ch != 0);
+                Marshal.FreeHGlobal(text);
             }
             if (sub1 != null)
             {
-                source = (sbyte*) Marshal.StringToHGlobalAnsi(this.textBox_Sub1.Text).ToPointer();
+                text = Marshal.StringToHGlobalAnsi(this.textBox_Sub1.Text);
+                source = (sbyte*) text.ToPointer();
                 target = sub1;
                 do
                 {
-                    ch = *source++;
+                    ch = (target < sub1 + buf_size - 1) ? *source++ : (sbyte) 0;
                     *target++ = ch;
                 }
                 while (ch != 0);
+                Marshal.FreeHGlobal(text);
             }
             if (data != null)
             {
-                source = (sbyte*) Marshal.StringToHGlobalAnsi(this.textBox_Data.Text).ToPointer();
+                text = Marshal.StringToHGlobalAnsi(this.textBox_Data.Text);
+                source = (sbyte*) text.ToPointer();
                 target = data;
                 do
                 {
-                    ch = *source++;
+                    ch = (target < data + buf_size - 1) ? *source++ : (sbyte) 0;
                     *target++ = ch;
                 }
                 while (ch != 0);
+                Marshal.FreeHGlobal(text);
             }
         }
 
@@ -2771,8 +2787,8 @@ namespace usbtool
         }
 
         /// <summary>
-        /// Type 0 is PTB and type 1 is firmware saving. This drives UpdateUI groups 0 and 1, so it
-        /// also switches the bootloader and firmware-programming controls on the Download tab.
+        /// Type 0 is PTB and type 1 is firmware saving. Its radio on the Upload tab is checked, and
+        /// the Download tab's boot type is left as it is.
         /// </summary>
         public int SetUploadType(int type)
         {
@@ -2791,8 +2807,8 @@ namespace usbtool
             {
                 num2 = 1;
             }
-            this.UpdateUI(0, num2);
-            this.UpdateUI(1, num);
+            this.radioButton_PTB.Checked = num2 != 0;
+            this.radioButton_Firmware_Saving.Checked = num != 0;
             return 0;
         }
 
@@ -2929,7 +2945,12 @@ namespace usbtool
             IntPtr ptr2 = Marshal.StringToHGlobalUni(keyName);
             IntPtr ptr3 = Marshal.StringToHGlobalUni(val);
             IntPtr ptr4 = Marshal.StringToHGlobalUni(filePath);
-            return Module1.WritePrivateProfileStringW((char*) ptr.ToPointer(), (char*) ptr2.ToPointer(), (char*) ptr3.ToPointer(), (char*) ptr4.ToPointer());
+            int ret = Module1.WritePrivateProfileStringW((char*) ptr.ToPointer(), (char*) ptr2.ToPointer(), (char*) ptr3.ToPointer(), (char*) ptr4.ToPointer());
+            Marshal.FreeHGlobal(ptr);
+            Marshal.FreeHGlobal(ptr2);
+            Marshal.FreeHGlobal(ptr3);
+            Marshal.FreeHGlobal(ptr4);
+            return ret;
         }
 
         public string GetProfileStringW(string appName, string keyName, string defaultValue, string filePath)
@@ -3485,7 +3506,10 @@ namespace usbtool
             {
                 // The serial number advances as soon as the download succeeds, before the optional
                 // check below. A device that then fails the check still uses up a number.
-                Module1.serial_number += Module1.serial_increase_step;
+                lock (Module1.serial_lock)
+                {
+                    Module1.serial_number += Module1.serial_increase_step;
+                }
                 // Flag 0x4 runs the firmware check. Flag 0x8 shows the check's result string, and
                 // only when 0x4 is also set.
                 if ((flash_flag & 4) != 0)
@@ -3672,7 +3696,7 @@ namespace usbtool
                 if (Module1.BRALANIA_USB_Dev_Valid(i) != 0)
                 {
                     Module1.BRALANIA_USB_Dev_Bind_Task(i);
-                    ret = Module1.BRALANIA_Test_Memory(i, startAddress, endAddress, count, pattern, increment);
+                    ret |= Module1.BRALANIA_Test_Memory(i, startAddress, endAddress, count, pattern, increment);
                 }
             }
             this.EndMemTest();
@@ -3697,7 +3721,7 @@ namespace usbtool
                 if (Module1.BRALANIA_USB_Dev_Valid(i) != 0)
                 {
                     Module1.BRALANIA_USB_Dev_Bind_Task(i);
-                    ret = this.Upload();
+                    ret |= this.Upload();
                 }
             }
             this.EndUpload();
@@ -3725,7 +3749,7 @@ namespace usbtool
                 if (Module1.BRALANIA_USB_Dev_Valid(i) != 0)
                 {
                     Module1.BRALANIA_USB_Dev_Bind_Task(i);
-                    ret = this.WriteMAC();
+                    ret |= this.WriteMAC();
                 }
             }
             this.EndWriteMAC();
@@ -3751,7 +3775,7 @@ namespace usbtool
                 if (Module1.BRALANIA_USB_Dev_Valid(i) != 0)
                 {
                     Module1.BRALANIA_USB_Dev_Bind_Task(i);
-                    ret = this.ReadMAC();
+                    ret |= this.ReadMAC();
                 }
             }
             this.EndReadMAC();
@@ -4136,6 +4160,7 @@ namespace usbtool
                     num = num4;
                 }
             }
+            graphics.Dispose();
             senderComboBox.DropDownWidth = num;
         }
 
@@ -4276,7 +4301,7 @@ namespace usbtool
         /// </summary>
         private void SetMacFile(TextBox file, NumericUpDown updown, TextBox input)
         {
-            if (file.Text.Trim() == "")
+            if ((file.Text.Trim() == "") || !File.Exists(file.Text))
             {
                 return;
             }
@@ -4296,6 +4321,7 @@ namespace usbtool
             reader.Close();
             if (count == 0)
             {
+                updown.Minimum = 0;
                 updown.Value = 0;
             }
             else
@@ -4316,7 +4342,7 @@ namespace usbtool
         /// </summary>
         private void UpDownChange(TextBox file, NumericUpDown updown, TextBox input)
         {
-            if (file.Text.Trim() == "")
+            if ((file.Text.Trim() == "") || !File.Exists(file.Text))
             {
                 return;
             }
@@ -4461,7 +4487,7 @@ namespace usbtool
                     this.textBox_status.SelectAll();
                     e.SuppressKeyPress = true;
                 }
-                else if (keyCode == Keys.C)
+                else if ((keyCode == Keys.C) && (this.textBox_status.SelectionLength > 0))
                 {
                     Clipboard.SetText(this.textBox_status.SelectedText);
                 }
