@@ -59,6 +59,7 @@ namespace DirectUSB.Tests
                 form.MemTestProcess();
                 Assert.Contains("1: Memory test passed", Ui.Status(form));
                 Assert.Equal(2, form.GetState());
+                Module1.BRALANIA_USB_Memory_Write(0, 0xB3010000, form.GetEditValue(Ui.Get<System.Windows.Forms.TextBox>(form, "textBox_CFG")));
                 Ui.Close(form);
             });
         }
