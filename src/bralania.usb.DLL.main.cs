@@ -57,37 +57,37 @@ internal unsafe partial class Module1
   }
 
   // The twins of Form_main's methods for bralania_main, on its own fields.
-  internal static void aba(bralania_main* main, int state)
+  internal static void bralania_main_set_state(bralania_main* main, int state)
   {
     *((int*)main + 26) = state;
   }
 
-  internal static void abc(bralania_main* main, int seconds)
+  internal static void bralania_main_show_time(bralania_main* main, int seconds)
   {
     BRALANIA_Log(BRALANIA_LOG_INFO, $"Time: {seconds / 60:D2}:{seconds % 60:D2}");
   }
 
-  internal static void abd(bralania_main* main, sbyte* msg)
+  internal static void bralania_main_show_msg(bralania_main* main, sbyte* msg)
   {
     BRALANIA_Log(BRALANIA_LOG_INFO, new string(msg));
   }
 
-  internal static void abe(bralania_main* main, int dev_idx, int state)
+  internal static void bralania_main_set_dev_state(bralania_main* main, int dev_idx, int state)
   {
     *((int*)main + 27 + dev_idx) = state;
   }
 
   // Its configuration is the struct's own fields, so there is nothing to read in.
-  internal static void abg(bralania_main* main)
+  internal static void bralania_main_update_config(bralania_main* main)
   {
   }
 
   // Nothing waits for the end of its memory test but the state that MemTestProcess sets.
-  internal static void acf(bralania_main* main)
+  internal static void bralania_main_end_memtest(bralania_main* main)
   {
   }
 
-  internal static int ack(bralania_main* main)
+  internal static int bralania_main_do_connect(bralania_main* main)
   {
     if (BRALANIA_USB_Init() <= 0)
     {
@@ -100,28 +100,28 @@ internal unsafe partial class Module1
       if (BRALANIA_USB_Dev_Valid(i) != 0)
       {
         var dev_state = BRALANIA_USB_Dev_Get_InitDram(i) < 0 ? 2 : 1;
-        abe(main, i, dev_state);
+        bralania_main_set_dev_state(main, i, dev_state);
         state = dev_state == 2 ? 2 : state;
       }
     }
 
-    aba(main, state);
+    bralania_main_set_state(main, state);
     return 0;
   }
 
-  internal static void acl(bralania_main* main)
+  internal static void bralania_main_disconnect(bralania_main* main)
   {
     BRALANIA_USB_Deinit();
     for (var i = 0; i < 32; i++)
     {
-      abe(main, i, 0);
+      bralania_main_set_dev_state(main, i, 0);
     }
 
-    aba(main, 0);
+    bralania_main_set_state(main, 0);
   }
 
   // Saves or restores the boot type, options, memory test and target fields in setting.ini.
-  internal static int acy(bralania_main* main, int isSave)
+  internal static int bralania_main_update_registry(bralania_main* main, int isSave)
   {
     var buffer = stackalloc char[16];
     fixed (char* app = "Main", file = new string(bralania_main_get_program_path(main)) + "\\setting.ini")

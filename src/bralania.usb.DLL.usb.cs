@@ -490,10 +490,10 @@ internal unsafe partial class Module1
     TerminateThread((void*)*((int*)main + 444), 0u);
     if (*((int*)main + 26) != 0)
     {
-      acl(main);
+      bralania_main_disconnect(main);
     }
 
-    acy(main, 1);
+    bralania_main_update_registry(main, 1);
   }
 
   internal static int bralania_main_init_program_path(bralania_main* main)
@@ -538,33 +538,33 @@ internal unsafe partial class Module1
     return 0;
   }
 
-  internal static uint bralania_main_get_memtest_arg1(bralania_main* main)
+  internal static uint bralania_main_get_memtest_start(bralania_main* main)
   {
-    abg(main);
+    bralania_main_update_config(main);
     return (uint)*((int*)main + 70);
   }
 
-  internal static uint bralania_main_get_memtest_arg2(bralania_main* main)
+  internal static uint bralania_main_get_memtest_end(bralania_main* main)
   {
-    abg(main);
+    bralania_main_update_config(main);
     return (uint)*((int*)main + 71);
   }
 
-  internal static uint bralania_main_get_memtest_arg3(bralania_main* main)
+  internal static uint bralania_main_get_memtest_count(bralania_main* main)
   {
-    abg(main);
+    bralania_main_update_config(main);
     return (uint)*((int*)main + 72);
   }
 
-  internal static uint bralania_main_get_memtest_arg4(bralania_main* main)
+  internal static uint bralania_main_get_memtest_pattern(bralania_main* main)
   {
-    abg(main);
+    bralania_main_update_config(main);
     return (uint)*((int*)main + 73);
   }
 
-  internal static uint bralania_main_get_memtest_arg5(bralania_main* main)
+  internal static uint bralania_main_get_memtest_increment(bralania_main* main)
   {
-    abg(main);
+    bralania_main_update_config(main);
     return (uint)*((int*)main + 74);
   }
 
@@ -604,10 +604,10 @@ internal unsafe partial class Module1
   {
     if (*((int*)main + 26) != 0)
     {
-      acl(main);
+      bralania_main_disconnect(main);
     }
 
-    return ack(main);
+    return bralania_main_do_connect(main);
   }
 
   internal static int bralania_main_connect(bralania_main* main)
@@ -617,14 +617,14 @@ internal unsafe partial class Module1
       return 0;
     }
 
-    return ack(main);
+    return bralania_main_do_connect(main);
   }
 
   internal static void bralania_main_write_memory(bralania_main* main)
   {
-    if (*((int*)main + 26) != 0 || ack(main) == 0)
+    if (*((int*)main + 26) != 0 || bralania_main_do_connect(main) == 0)
     {
-      abg(main);
+      bralania_main_update_config(main);
       var num = 0;
       do
       {
@@ -862,7 +862,7 @@ internal unsafe partial class Module1
       while (bralania_main_get_state((bralania_main*)prt) != 2)
       {
         num3 = (float)((clock() - num4) / 1000.0);
-        abc((bralania_main*)prt, (int)num3);
+        bralania_main_show_time((bralania_main*)prt, (int)num3);
         Sleep(1000u);
         if (bralania_main_get_state((bralania_main*)prt) == 1)
         {
@@ -897,7 +897,7 @@ internal unsafe partial class Module1
     var num2 = (uint)*((int*)prt + 1);
     var num3 = *((int*)prt + 2);
     var ptr = (bralania_main*)*((int*)prt + 4);
-    abe(ptr, num3, 3);
+    bralania_main_set_dev_state(ptr, num3, 3);
     BRALANIA_USB_Dev_Bind_Task(num3);
     var num4 = BRALANIA_USB_Download(num3, num, num2);
     if (num4 == 0 && num == (_boot_type_t)1)
@@ -914,7 +914,7 @@ internal unsafe partial class Module1
           var s = BRALANIA_Get_FWPROG_Result_String();
           if (s != null)
           {
-            abd(ptr, s);
+            bralania_main_show_msg(ptr, s);
           }
         }
       }
@@ -922,18 +922,18 @@ internal unsafe partial class Module1
 
     *((int*)prt + 3) = num4;
     var dev_sta = (dusb_state_t)((num4 == 0) ? 1 : 2);
-    abe(ptr, *((int*)prt + 2), (int)dev_sta);
+    bralania_main_set_dev_state(ptr, *((int*)prt + 2), (int)dev_sta);
     return null;
   }
 
   internal static void* MemTestProcess(void* prt)
   {
-    aba((bralania_main*)prt, 4);
-    uint num = bralania_main_get_memtest_arg1((bralania_main*)prt);
-    var num2 = bralania_main_get_memtest_arg2((bralania_main*)prt);
-    var num3 = bralania_main_get_memtest_arg3((bralania_main*)prt);
-    var num4 = bralania_main_get_memtest_arg4((bralania_main*)prt);
-    var num5 = bralania_main_get_memtest_arg5((bralania_main*)prt);
+    bralania_main_set_state((bralania_main*)prt, 4);
+    uint num = bralania_main_get_memtest_start((bralania_main*)prt);
+    var num2 = bralania_main_get_memtest_end((bralania_main*)prt);
+    var num3 = bralania_main_get_memtest_count((bralania_main*)prt);
+    var num4 = bralania_main_get_memtest_pattern((bralania_main*)prt);
+    var num5 = bralania_main_get_memtest_increment((bralania_main*)prt);
     var num6 = 0;
     var num7 = 0;
     do
@@ -947,7 +947,7 @@ internal unsafe partial class Module1
       num6++;
     } while (num6 < 32);
 
-    acf((bralania_main*)prt);
+    bralania_main_end_memtest((bralania_main*)prt);
     int num9;
     if (num7 != 0)
     {
@@ -959,7 +959,7 @@ internal unsafe partial class Module1
     }
 
     var dev_sta = (dusb_state_t)num9;
-    aba((bralania_main*)prt, (int)dev_sta);
+    bralania_main_set_state((bralania_main*)prt, (int)dev_sta);
     return null;
   }
 
