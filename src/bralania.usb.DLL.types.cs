@@ -146,8 +146,12 @@ internal struct elf32_header_s
 {
   [FieldOffset(24)] public uint e_entry;
   [FieldOffset(28)] public uint e_phoff;
+  [FieldOffset(32)] public uint e_shoff;
   [FieldOffset(42)] public ushort e_phentsize;
   [FieldOffset(44)] public ushort e_phnum;
+  [FieldOffset(46)] public ushort e_shentsize;
+  [FieldOffset(48)] public ushort e_shnum;
+  [FieldOffset(50)] public ushort e_shstrndx;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 32)]

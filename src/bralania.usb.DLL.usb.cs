@@ -383,20 +383,19 @@ internal unsafe partial class Module1
 
   internal static int BRALANIA_Init()
   {
-    var num = 0;
-    num |= BRALANIA_Chip_Init();
-    return BRALANIA_Log_Init() | num;
+    var ret = BRALANIA_Chip_Init();
+    return BRALANIA_Log_Init() | ret;
   }
 
   internal static int BRALANIA_Chip_Setup_Address(bralania_memory_map_s* memory)
   {
-    var val = (uint)*((int*)memory + 2);
-    *((int*)memory + 3) = (int)(val + BRALANIA_Get_DRAM_SIZE()) - 1;
-    *((int*)memory + 4) = (int)val;
-    *((int*)memory + 5) = (int)val + 655360;
-    var val2 = val + 1048576u;
-    *((int*)memory + 6) = (int)val2;
-    *((int*)memory + 7) = (int)val2;
+    var dram_base = memory->word[2];
+    memory->word[3] = dram_base + BRALANIA_Get_DRAM_SIZE() - 1;
+    memory->word[4] = dram_base;
+    memory->word[5] = dram_base + 655360;
+    var kernel = dram_base + 1048576u;
+    memory->word[6] = kernel;
+    memory->word[7] = kernel;
     return 0;
   }
 
@@ -443,7 +442,7 @@ internal unsafe partial class Module1
           *ptr = (sbyte)toupper(*ptr);
         }
 
-        ptr = (sbyte*)((nint)ptr + 1);
+        ptr++;
       } while (*ptr != 0);
     }
 
@@ -498,25 +497,25 @@ internal unsafe partial class Module1
 
   internal static int bralania_main_init_program_path(bralania_main* main)
   {
-    var num = (sbyte*)((nint)main + 1780);
-    GetModuleFileNameA(null, num, 260u);
-    var result = num;
-    var programPath = (sbyte*)((nint)main + 2040);
-    sbyte num3;
+    var programName = (sbyte*)main + 1780;
+    GetModuleFileNameA(null, programName, 260u);
+    var src = programName;
+    var programPath = (sbyte*)main + 2040;
+    sbyte c;
     do
     {
-      num3 = *result;
-      *(programPath + (result - num)) = num3;
-      result = (sbyte*)((nint)result + 1);
-    } while (num3 != 0);
+      c = *src;
+      *(programPath + (src - programName)) = c;
+      src++;
+    } while (c != 0);
 
-    var ptr = crt_strrchr(programPath, 92);
-    if (ptr == null)
+    var slash = crt_strrchr(programPath, '\\');
+    if (slash == null)
     {
       return -1;
     }
 
-    *ptr = 0;
+    *slash = 0;
     SetCurrentDirectoryA(programPath);
     BRALANIA_Set_Program_Path(programPath);
     return 0;
@@ -524,7 +523,7 @@ internal unsafe partial class Module1
 
   internal static sbyte* bralania_main_get_program_path(bralania_main* main)
   {
-    return (sbyte*)((nint)main + 2040);
+    return (sbyte*)main + 2040;
   }
 
   internal static int bralania_main_get_state(bralania_main* main)
@@ -625,17 +624,17 @@ internal unsafe partial class Module1
     if (*((int*)main + 26) != 0 || bralania_main_do_connect(main) == 0)
     {
       bralania_main_update_config(main);
-      var num = 0;
+      var dev_idx = 0;
       do
       {
-        if (BRALANIA_USB_Dev_Valid(num) != 0)
+        if (BRALANIA_USB_Dev_Valid(dev_idx) != 0)
         {
-          BRALANIA_USB_Dev_Bind_Task(num);
-          BRALANIA_USB_Memory_Write(num, (uint)*((int*)main + 75), (uint)*((int*)main + 76));
+          BRALANIA_USB_Dev_Bind_Task(dev_idx);
+          BRALANIA_USB_Memory_Write(dev_idx, (uint)*((int*)main + 75), (uint)*((int*)main + 76));
         }
 
-        num++;
-      } while (num < 32);
+        dev_idx++;
+      } while (dev_idx < 32);
     }
   }
 
@@ -644,24 +643,24 @@ internal unsafe partial class Module1
     var result = 0;
     for (var i = 0; i < BRALANIA_Get_Board_Count(); i++)
     {
-      var ptr = brd;
-      var ptr2 = BRALANIA_Get_Board_Name((uint)i);
-      var num = *ptr2;
-      var num2 = *ptr;
-      if (num >= num2)
+      var wanted = brd;
+      var name = BRALANIA_Get_Board_Name((uint)i);
+      var c = *name;
+      var wanted_c = *wanted;
+      if (c >= wanted_c)
       {
-        while (num <= num2)
+        while (c <= wanted_c)
         {
-          if (num == 0)
+          if (c == 0)
           {
             return i;
           }
 
-          ptr2 = (sbyte*)((nint)ptr2 + 1);
-          ptr = (sbyte*)((nint)ptr + 1);
-          num = *ptr2;
-          num2 = *ptr;
-          if (num < num2)
+          name++;
+          wanted++;
+          c = *name;
+          wanted_c = *wanted;
+          if (c < wanted_c)
           {
             break;
           }
@@ -744,30 +743,30 @@ internal unsafe partial class Module1
 
   internal static bralania_wait_t BRALANIA_OS_Wait_Mutex(void* handle, uint timeout_ms)
   {
-    var num = WaitForSingleObject(handle, timeout_ms);
-    return num switch
+    var result = WaitForSingleObject(handle, timeout_ms);
+    return result switch
     {
-      0u => (bralania_wait_t)0,
-      128u => (bralania_wait_t)1,
-      _ => num != 258 ? (bralania_wait_t)3 : (bralania_wait_t)2,
+      0u => bralania_wait_t.BRALANIA_WAIT_OK,
+      128u => bralania_wait_t.BRALANIA_WAIT_ABANDONED,
+      _ => result != 258 ? bralania_wait_t.BRALANIA_WAIT_FAILED : bralania_wait_t.BRALANIA_WAIT_TIMEOUT,
     };
   }
 
   internal static int BRALANIA_OS_Release_Mutex(void* handle)
   {
-    var num = -1;
+    var ret = -1;
     if (handle != null)
     {
-      num = ReleaseMutex(handle);
-      if (num != 0)
+      ret = ReleaseMutex(handle);
+      if (ret != 0)
       {
         return 0;
       }
 
-      num = -1;
+      ret = -1;
     }
 
-    return num;
+    return ret;
   }
 
   internal static void BRALANIA_OS_Delete_Event(void* handle)
@@ -780,57 +779,57 @@ internal unsafe partial class Module1
 
   internal static bralania_wait_t BRALANIA_OS_Wait_Event(void** handle, uint timeout_ms)
   {
-    var num = WaitForSingleObject(*(void**)handle, timeout_ms);
-    return num switch
+    var result = WaitForSingleObject(*handle, timeout_ms);
+    return result switch
     {
-      0u => (bralania_wait_t)0,
-      128u => (bralania_wait_t)1,
-      _ => num != 258 ? (bralania_wait_t)3 : (bralania_wait_t)2,
+      0u => bralania_wait_t.BRALANIA_WAIT_OK,
+      128u => bralania_wait_t.BRALANIA_WAIT_ABANDONED,
+      _ => result != 258 ? bralania_wait_t.BRALANIA_WAIT_FAILED : bralania_wait_t.BRALANIA_WAIT_TIMEOUT,
     };
   }
 
   internal static int BRALANIA_OS_Set_Event(void** handle)
   {
-    var num = -1;
-    var ptr = *(void**)handle;
-    if (ptr != null)
+    var ret = -1;
+    var ev = *handle;
+    if (ev != null)
     {
-      num = SetEvent(ptr);
-      if (num != 0)
+      ret = SetEvent(ev);
+      if (ret != 0)
       {
         return 0;
       }
 
-      num = -1;
+      ret = -1;
     }
 
-    return num;
+    return ret;
   }
 
   internal static int BRALANIA_OS_Clear_Event(void** handle)
   {
-    var num = -1;
-    var ptr = *(void**)handle;
-    if (ptr != null)
+    var ret = -1;
+    var ev = *handle;
+    if (ev != null)
     {
-      num = ResetEvent(ptr);
-      if (num != 0)
+      ret = ResetEvent(ev);
+      if (ret != 0)
       {
         return 0;
       }
 
-      num = -1;
+      ret = -1;
     }
 
-    return num;
+    return ret;
   }
 
   internal static uint BRALANIA_Get_PLL_Scaler_Post(uint arch_ver, uint core_freq, uint dram_freq)
   {
-    var pLL_Scaler = BRALANIA_Get_PLL_Scaler(arch_ver, core_freq, dram_freq);
-    if (pLL_Scaler != null)
+    var scaler = BRALANIA_Get_PLL_Scaler(arch_ver, core_freq, dram_freq);
+    if (scaler != null)
     {
-      return (uint)*((int*)pLL_Scaler + 4);
+      return scaler[4];
     }
 
     return 0u;
@@ -843,26 +842,23 @@ internal unsafe partial class Module1
 
   internal static void* CalculateTime(void* prt)
   {
-    var num = 1000;
+    var tries = 1000;
     while (bralania_main_get_state((bralania_main*)prt) == 1 || bralania_main_get_state((bralania_main*)prt) == 2)
     {
       Sleep(10u);
-      var num2 = num;
-      num--;
-      if (num2 < 0)
+      if (tries-- < 0)
       {
         break;
       }
     }
 
-    var num3 = 0f;
-    var num4 = clock();
+    var start = clock();
     if (bralania_main_get_state((bralania_main*)prt) != 1)
     {
       while (bralania_main_get_state((bralania_main*)prt) != 2)
       {
-        num3 = (float)((clock() - num4) / 1000.0);
-        bralania_main_show_time((bralania_main*)prt, (int)num3);
+        var seconds = (float)((clock() - start) / 1000.0);
+        bralania_main_show_time((bralania_main*)prt, (int)seconds);
         Sleep(1000u);
         if (bralania_main_get_state((bralania_main*)prt) == 1)
         {
@@ -893,72 +889,71 @@ internal unsafe partial class Module1
 
   internal static void* DownloadProcessDevice(void* prt)
   {
-    var num = (_boot_type_t)(*(int*)prt);
-    var num2 = (uint)*((int*)prt + 1);
-    var num3 = *((int*)prt + 2);
-    var ptr = (bralania_main*)*((int*)prt + 4);
-    bralania_main_set_dev_state(ptr, num3, 3);
-    BRALANIA_USB_Dev_Bind_Task(num3);
-    var num4 = BRALANIA_USB_Download(num3, num, num2);
-    if (num4 == 0 && num == (_boot_type_t)1)
+    var boot_type = (_boot_type_t)(*(int*)prt);
+    var flags = (uint)*((int*)prt + 1);
+    var dev_idx = *((int*)prt + 2);
+    var main = (bralania_main*)*((int*)prt + 4);
+    bralania_main_set_dev_state(main, dev_idx, (int)dusb_state_t.DUSB_STATE_WAIT);
+    BRALANIA_USB_Dev_Bind_Task(dev_idx);
+    var ret = BRALANIA_USB_Download(dev_idx, boot_type, flags);
+    if (ret == 0 && boot_type == _boot_type_t.BOOT_TYPE_FWPROG)
     {
       lock (serial_lock)
       {
         serial_number += serial_increase_step;
       }
-      if ((num2 & 4) != 0)
+      if ((flags & 4) != 0)
       {
-        num4 = BRALANIA_USB_Check_FWPROG(num3);
-        if ((num2 & 8) != 0)
+        ret = BRALANIA_USB_Check_FWPROG(dev_idx);
+        if ((flags & 8) != 0)
         {
           var s = BRALANIA_Get_FWPROG_Result_String();
           if (s != null)
           {
-            bralania_main_show_msg(ptr, s);
+            bralania_main_show_msg(main, s);
           }
         }
       }
     }
 
-    *((int*)prt + 3) = num4;
-    var dev_sta = (dusb_state_t)((num4 == 0) ? 1 : 2);
-    bralania_main_set_dev_state(ptr, *((int*)prt + 2), (int)dev_sta);
+    *((int*)prt + 3) = ret;
+    var dev_sta = ret == 0 ? dusb_state_t.DUSB_STATE_OK : dusb_state_t.DUSB_STATE_FAIL;
+    bralania_main_set_dev_state(main, dev_idx, (int)dev_sta);
     return null;
   }
 
   internal static void* MemTestProcess(void* prt)
   {
     bralania_main_set_state((bralania_main*)prt, 4);
-    uint num = bralania_main_get_memtest_start((bralania_main*)prt);
-    var num2 = bralania_main_get_memtest_end((bralania_main*)prt);
-    var num3 = bralania_main_get_memtest_count((bralania_main*)prt);
-    var num4 = bralania_main_get_memtest_pattern((bralania_main*)prt);
-    var num5 = bralania_main_get_memtest_increment((bralania_main*)prt);
-    var num6 = 0;
-    var num7 = 0;
+    var start = bralania_main_get_memtest_start((bralania_main*)prt);
+    var end = bralania_main_get_memtest_end((bralania_main*)prt);
+    var count = bralania_main_get_memtest_count((bralania_main*)prt);
+    var pattern = bralania_main_get_memtest_pattern((bralania_main*)prt);
+    var increment = bralania_main_get_memtest_increment((bralania_main*)prt);
+    var dev_idx = 0;
+    var ret = 0;
     do
     {
-      if (BRALANIA_USB_Dev_Valid(num6) != 0)
+      if (BRALANIA_USB_Dev_Valid(dev_idx) != 0)
       {
-        BRALANIA_USB_Dev_Bind_Task(num6);
-        num7 |= BRALANIA_Test_Memory(num6, num, num2, num3, num4, num5);
+        BRALANIA_USB_Dev_Bind_Task(dev_idx);
+        ret |= BRALANIA_Test_Memory(dev_idx, start, end, count, pattern, increment);
       }
 
-      num6++;
-    } while (num6 < 32);
+      dev_idx++;
+    } while (dev_idx < 32);
 
     bralania_main_end_memtest((bralania_main*)prt);
-    int num9;
-    if (num7 != 0)
+    dusb_state_t dev_sta;
+    if (ret != 0)
     {
-      num9 = 2;
+      dev_sta = dusb_state_t.DUSB_STATE_FAIL;
     }
     else
     {
-      num9 = 1;
+      dev_sta = dusb_state_t.DUSB_STATE_OK;
     }
 
-    var dev_sta = (dusb_state_t)num9;
     bralania_main_set_state((bralania_main*)prt, (int)dev_sta);
     return null;
   }
@@ -966,34 +961,34 @@ internal unsafe partial class Module1
   internal static int readline(sbyte* str, _iobuf* pf)
   {
     var c = fgetc(pf);
-    var num = 0;
-    if (c != 10)
+    var len = 0;
+    if (c != '\n')
     {
       while (c != -1)
       {
-        *(sbyte*)((nint)str + num) = (sbyte)c;
-        num++;
+        str[len] = (sbyte)c;
+        len++;
         c = fgetc(pf);
-        if (c == 10)
+        if (c == '\n')
         {
           break;
         }
       }
     }
 
-    *(sbyte*)((nint)str + num) = 0;
-    if (num == 0)
+    str[len] = 0;
+    if (len == 0)
     {
-      var num2 = -1;
+      var ret = -1;
       if (c != -1)
       {
-        num2 = ~num2;
+        ret = ~ret;
       }
 
-      return num2;
+      return ret;
     }
 
-    return num - 1;
+    return len - 1;
   }
 
   internal static uint getval(sbyte* str)
@@ -1001,16 +996,16 @@ internal unsafe partial class Module1
     var def = root_def;
     if (def != null)
     {
-      while (crt_strstr(str, (sbyte*)def) == null)
+      while (crt_strstr(str, def->name) == null)
       {
-        def = *(def_s**)((nint)def + 56);
+        def = def->next;
         if (def == null)
         {
           return strtoul(str, null, 0);
         }
       }
 
-      return (uint)*((int*)def + 13);
+      return def->value;
     }
 
     return strtoul(str, null, 0);
@@ -1024,7 +1019,7 @@ internal unsafe partial class Module1
       do
       {
         var def2 = def;
-        def = *(def_s**)((nint)def + 56);
+        def = def->next;
         free(def2);
       } while (def != null);
     }
@@ -1036,7 +1031,7 @@ internal unsafe partial class Module1
       do
       {
         var struct2 = @struct;
-        @struct = *(struct_s**)((nint)@struct + 60);
+        @struct = @struct->next;
         free(struct2);
       } while (@struct != null);
     }
@@ -1051,18 +1046,8 @@ internal unsafe partial class Module1
       return -1;
     }
 
-    var num = usb_control_msg((usb_dev_handle*)handle, direction_in << 7 | 64, request, value, index, (sbyte*)buffer, (int)buffer_length, 5000);
-    int result;
-    if (num >= 0)
-    {
-      result = 0;
-    }
-    else
-    {
-      result = num;
-    }
-
-    return result;
+    var ret = usb_control_msg((usb_dev_handle*)handle, direction_in << 7 | 64, request, value, index, (sbyte*)buffer, (int)buffer_length, 5000);
+    return ret >= 0 ? 0 : ret;
   }
 
   internal static void BRALANIA_USB_Deconfigure(usb_dev_handle* udev)
@@ -1097,10 +1082,10 @@ internal unsafe partial class Module1
     }
 
     var pHandle = BRALANIA_USB_Dev_Get_Handle(dev_idx);
-    var num = BRALANIA_USB_Dev_Get_State(dev_idx);
-    if (num != 0)
+    var state = BRALANIA_USB_Dev_Get_State(dev_idx);
+    if (state != _bralania_state.BRALANIA_STATE_ROM)
     {
-      if (num != (_bralania_state)1)
+      if (state != _bralania_state.BRALANIA_STATE_BLD)
       {
         return -1;
       }
@@ -1115,9 +1100,9 @@ internal unsafe partial class Module1
   {
     switch (sta)
     {
-    case (_bralania_state)0:
+    case _bralania_state.BRALANIA_STATE_ROM:
       return BRALANIA_USB_Boot_Write(handle, 0, address, data);
-    case (_bralania_state)1:
+    case _bralania_state.BRALANIA_STATE_BLD:
       return BRALANIA_USB_Simple_Memory_Write(handle, address, data);
     default:
       return -1;
@@ -1126,157 +1111,156 @@ internal unsafe partial class Module1
 
   internal static int bralania_elf_load_header(bralania_elf_s* elf)
   {
-    var num = -1;
-    if (*((nint*)elf + 1) != 0)
+    var ret = -1;
+    if (elf->header != null)
     {
       return 0;
     }
 
-    fseek(*(_iobuf**)elf, 0, 0);
-    var ptr = (elf32_header_s*)malloc(52u);
-    if (ptr != null)
+    fseek(elf->file, 0, 0);
+    var header = (elf32_header_s*)malloc(52u);
+    if (header != null)
     {
-      if (fread(ptr, 1u, 52u, *(_iobuf**)elf) == 52)
+      if (fread(header, 1u, 52u, elf->file) == 52)
       {
-        *((nint*)elf + 1) = (nint)ptr;
-        num = 0;
+        elf->header = header;
+        ret = 0;
       }
       else
       {
-        free(ptr);
+        free(header);
       }
     }
 
-    return num;
+    return ret;
   }
 
   internal static int bralania_elf_load_program_headers(bralania_elf_s* elf)
   {
-    var num = -1;
-    if (*((nint*)elf + 2) != 0)
+    var ret = -1;
+    if (elf->program_headers != null)
     {
       return 0;
     }
 
-    var ptr = *((elf32_header_s**)elf + 1);
-    if (*(ushort*)((nint)ptr + 42) < sizeof(elf32_program_header_s))
+    var header = elf->header;
+    if (header->e_phentsize < sizeof(elf32_program_header_s))
     {
-      return num;
+      return ret;
     }
 
-    fseek(*(_iobuf**)elf, *(int*)((nint)ptr + 28), 0);
-    var num2 = *(ushort*)((nint)ptr + 44) * *(ushort*)((nint)ptr + 42);
-    var ptr2 = (elf32_program_header_s*)malloc((uint)num2);
-    if (ptr2 != null)
+    fseek(elf->file, (int)header->e_phoff, 0);
+    var size = header->e_phnum * header->e_phentsize;
+    var program_headers = (elf32_program_header_s*)malloc((uint)size);
+    if (program_headers != null)
     {
-      if ((int)fread(ptr2, 1u, (uint)num2, *(_iobuf**)elf) == num2)
+      if ((int)fread(program_headers, 1u, (uint)size, elf->file) == size)
       {
-        num = 0;
-        *((nint*)elf + 2) = (nint)ptr2;
+        ret = 0;
+        elf->program_headers = program_headers;
       }
       else
       {
-        free(ptr2);
+        free(program_headers);
       }
     }
 
-    return num;
+    return ret;
   }
 
   internal static int bralania_elf_load_section_headers(bralania_elf_s* elf)
   {
-    var num = -1;
-    if (*((nint*)elf + 3) != 0)
+    var ret = -1;
+    if (elf->section_headers != null)
     {
       return 0;
     }
 
-    var ptr = *((elf32_header_s**)elf + 1);
-    if (*(ushort*)((nint)ptr + 46) < sizeof(elf32_section_header_s) ||
-        *(ushort*)((nint)ptr + 50) >= *(ushort*)((nint)ptr + 48))
+    var header = elf->header;
+    if (header->e_shentsize < sizeof(elf32_section_header_s) ||
+        header->e_shstrndx >= header->e_shnum)
     {
-      return num;
+      return ret;
     }
 
-    fseek(*(_iobuf**)elf, *(int*)((nint)ptr + 32), 0);
-    var num2 = *(ushort*)((nint)ptr + 48) * *(ushort*)((nint)ptr + 46);
-    var ptr2 = (elf32_section_header_s*)malloc((uint)num2);
-    if (ptr2 != null)
+    fseek(elf->file, (int)header->e_shoff, 0);
+    var size = header->e_shnum * header->e_shentsize;
+    var section_headers = (elf32_section_header_s*)malloc((uint)size);
+    if (section_headers != null)
     {
-      if ((int)fread(ptr2, 1u, (uint)num2, *(_iobuf**)elf) == num2)
+      if ((int)fread(section_headers, 1u, (uint)size, elf->file) == size)
       {
-        *((nint*)elf + 3) = (nint)ptr2;
-        num = bralania_elf_load_section(elf, *(ushort*)((nint)ptr + 50), (bralania_elf_section_s**)elf + 4);
-        if (num == 0)
+        elf->section_headers = section_headers;
+        ret = bralania_elf_load_section(elf, header->e_shstrndx, &elf->names);
+        if (ret == 0)
         {
-          return num;
+          return ret;
         }
       }
 
-      free(ptr2);
-      *((nint*)elf + 3) = 0;
+      free(section_headers);
+      elf->section_headers = null;
     }
 
-    return num;
+    return ret;
   }
 
   internal static void bralania_elf_unload_section(bralania_elf_section_s* section)
   {
     if (section != null)
     {
-      var num = *((nint*)section + 1);
-      if (num != 0)
+      var data = section->data;
+      if (data != null)
       {
-        free((void*)num);
+        free(data);
       }
 
-      *((nint*)section + 1) = 0;
+      section->data = null;
       free(section);
     }
   }
 
   internal static int bralania_elf_close(bralania_elf_s* elf)
   {
-    var num = *((nint*)elf + 1);
-    if (num != 0)
+    var header = elf->header;
+    if (header != null)
     {
-      free((void*)num);
-      *((nint*)elf + 1) = 0;
+      free(header);
+      elf->header = null;
     }
 
-    var num2 = *((nint*)elf + 2);
-    if (num2 != 0)
+    var program_headers = elf->program_headers;
+    if (program_headers != null)
     {
-      free((void*)num2);
-      *((nint*)elf + 2) = 0;
+      free(program_headers);
+      elf->program_headers = null;
     }
 
-    var num3 = *((nint*)elf + 3);
-    if (num3 != 0)
+    var section_headers = elf->section_headers;
+    if (section_headers != null)
     {
-      free((void*)num3);
-      *((nint*)elf + 3) = 0;
+      free(section_headers);
+      elf->section_headers = null;
     }
 
-    var num4 = *((nint*)elf + 4);
-    if (num4 != 0)
+    var names = elf->names;
+    if (names != null)
     {
-      var num5 = (bralania_elf_section_s*)num4;
-      var num6 = *((nint*)num5 + 1);
-      if (num6 != 0)
+      var data = names->data;
+      if (data != null)
       {
-        free((void*)num6);
+        free(data);
       }
 
-      *((nint*)num5 + 1) = 0;
-      free(num5);
-      *((nint*)elf + 4) = 0;
+      names->data = null;
+      free(names);
+      elf->names = null;
     }
 
-    var num7 = *(nint*)elf;
-    if (num7 != 0)
+    var file = elf->file;
+    if (file != null)
     {
-      fclose((_iobuf*)num7);
+      fclose(file);
     }
 
     return -1;
@@ -1285,7 +1269,7 @@ internal unsafe partial class Module1
   internal static int is_newline(sbyte c)
   {
     int result;
-    if (10 != c && 13 != c)
+    if ('\n' != c && '\r' != c)
     {
       result = 0;
     }
@@ -1309,7 +1293,7 @@ internal unsafe partial class Module1
 
   internal static int is_section_begin(sbyte c)
   {
-    if (91 == c)
+    if ('[' == c)
     {
       return 1;
     }
@@ -1319,7 +1303,7 @@ internal unsafe partial class Module1
 
   internal static int is_section_end(sbyte c)
   {
-    if (93 == c)
+    if (']' == c)
     {
       return 1;
     }
@@ -1344,29 +1328,19 @@ internal unsafe partial class Module1
 
   internal static int form_add_message(void* pHandle, sbyte* msg)
   {
-    var ndl = new System.IntPtr(pHandle);
-    var text = new string(msg);
-    var managedClassInstance = System.Windows.Forms.Control.FromHandle(ndl);
-    var typedThis2 = (usbtool.Form_main)managedClassInstance;
-    typedThis2.AddMsgMethod(text);
+    form_find(pHandle).AddMsgMethod(new string(msg));
     return 0;
   }
 
   internal static int form_set_progress_range(void* pHandle, int lower, int upper)
   {
-    var ndl = new System.IntPtr(pHandle);
-    var managedClassInstance = System.Windows.Forms.Control.FromHandle(ndl);
-    var typedThis = (usbtool.Form_main)managedClassInstance;
-    typedThis.SetProgRangeMethod(lower, upper);
+    form_find(pHandle).SetProgRangeMethod(lower, upper);
     return 0;
   }
 
   internal static int form_set_progress_pos(void* pHandle, int pos)
   {
-    var ndl = new System.IntPtr(pHandle);
-    var managedClassInstance = System.Windows.Forms.Control.FromHandle(ndl);
-    var typedThis = (usbtool.Form_main)managedClassInstance;
-    typedThis.SetProgPosMethod(pos);
+    form_find(pHandle).SetProgPosMethod(pos);
     return 0;
   }
 }
