@@ -2070,46 +2070,12 @@ namespace usbtool
 
         public int SetDownloadDSP(int download_dsp)
         {
-            int num;
-            bool flag;
-            bool flag2;
             // The DSP path controls are enabled only while the kernel boot type (2) is selected
             // and DSP download is on. The checkbox alone follows the flag.
-            if ((this.m_iBootType == 2) && (download_dsp != 0))
-            {
-                num = 1;
-            }
-            else
-            {
-                num = 0;
-            }
-            if (download_dsp == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_DSP.Checked = flag;
-            if (num == 0)
-            {
-                flag2 = false;
-            }
-            else
-            {
-                flag2 = true;
-            }
-            this.comboBox_DSP.Enabled = flag2;
-            if (num == 0)
-            {
-                flag2 = false;
-            }
-            else
-            {
-                flag2 = true;
-            }
-            this.button_DSP.Enabled = flag2;
+            bool enabled = (this.m_iBootType == 2) && (download_dsp != 0);
+            this.checkBox_DSP.Checked = download_dsp != 0;
+            this.comboBox_DSP.Enabled = enabled;
+            this.button_DSP.Enabled = enabled;
             this.m_iDownloadDSP = download_dsp;
             return 0;
         }
@@ -2175,26 +2141,8 @@ namespace usbtool
 
         public int SetWriteWithEthernet(int write_mac)
         {
-            bool flag;
-            bool flag2;
-            if (write_mac == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_WriteWithEthernet.Checked = flag;
-            if (write_mac == 0)
-            {
-                flag2 = false;
-            }
-            else
-            {
-                flag2 = true;
-            }
-            this.groupBox_Ethernet.Enabled = flag2;
+            this.checkBox_WriteWithEthernet.Checked = write_mac != 0;
+            this.groupBox_Ethernet.Enabled = write_mac != 0;
             this.m_iWriteWithEthernet = write_mac;
             return 0;
         }
@@ -2206,26 +2154,8 @@ namespace usbtool
 
         public int SetWriteWithWIFI(int write_mac)
         {
-            bool flag;
-            bool flag2;
-            if (write_mac == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_WriteWithWIFI.Checked = flag;
-            if (write_mac == 0)
-            {
-                flag2 = false;
-            }
-            else
-            {
-                flag2 = true;
-            }
-            this.groupBox_WIFI.Enabled = flag2;
+            this.checkBox_WriteWithWIFI.Checked = write_mac != 0;
+            this.groupBox_WIFI.Enabled = write_mac != 0;
             this.m_iWriteWithWIFI = write_mac;
             return 0;
         }
@@ -2237,26 +2167,8 @@ namespace usbtool
 
         public int SetWriteWithUSBEthernet(int write_mac)
         {
-            bool flag;
-            bool flag2;
-            if (write_mac == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_WriteWithUSBEthernet.Checked = flag;
-            if (write_mac == 0)
-            {
-                flag2 = false;
-            }
-            else
-            {
-                flag2 = true;
-            }
-            this.groupBox_USBEthernet.Enabled = flag2;
+            this.checkBox_WriteWithUSBEthernet.Checked = write_mac != 0;
+            this.groupBox_USBEthernet.Enabled = write_mac != 0;
             this.m_iWriteWithUSBEthernet = write_mac;
             return 0;
         }
@@ -2268,16 +2180,7 @@ namespace usbtool
 
         public int SetCheckFW(int check_fw)
         {
-            bool flag;
-            if (check_fw == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_Verify.Checked = flag;
+            this.checkBox_Verify.Checked = check_fw != 0;
             this.m_iPatchCheckFW = check_fw;
             return 0;
         }
@@ -2389,57 +2292,21 @@ namespace usbtool
 
         public int SetRandom(int enabled)
         {
-            bool flag;
-            bool flag2;
-            if (enabled == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_Random.Checked = flag;
+            this.checkBox_Random.Checked = enabled != 0;
             // Inverted on purpose: with Random on, the pattern is generated, so the box is
             // read-only output. With Random off, the user types the pattern.
-            if (enabled == 0)
-            {
-                flag2 = true;
-            }
-            else
-            {
-                flag2 = false;
-            }
-            this.textBox_Random.Enabled = flag2;
+            this.textBox_Random.Enabled = enabled == 0;
             this.m_iRandom = enabled;
             return 0;
         }
 
         public int SetIncrement(int enabled)
         {
-            bool flag;
-            bool flag2;
-            if (enabled == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
             // Checked is set before m_iIncrement is stored. The CheckedChanged handler this raises
             // then sees the old value and calls back here with the same target, so the two stay in
             // step.
-            this.checkBox_Increment.Checked = flag;
-            if (enabled == 0)
-            {
-                flag2 = false;
-            }
-            else
-            {
-                flag2 = true;
-            }
-            this.textBox_Increment.Enabled = flag2;
+            this.checkBox_Increment.Checked = enabled != 0;
+            this.textBox_Increment.Enabled = enabled != 0;
             this.m_iIncrement = enabled;
             return 0;
         }
@@ -2501,26 +2368,8 @@ namespace usbtool
         public int SetUseUUID(int use_uuid)
         {
             this.m_iUseUUID = use_uuid;
-            bool flag = false;
-            if (use_uuid == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.radioButton_UUID.Checked = flag;
-            flag = false;
-            if (use_uuid == 0)
-            {
-                flag = true;
-            }
-            else
-            {
-                flag = false;
-            }
-            this.radioButton_Customized.Checked = flag;
+            this.radioButton_UUID.Checked = use_uuid != 0;
+            this.radioButton_Customized.Checked = use_uuid == 0;
             this.SetSerialString();
             this.ShowSerialNumber(Module1.BRALANIA_Get_FWPROG_SerNum());
             return 0;
@@ -2615,16 +2464,7 @@ namespace usbtool
 
         public int SetLoadHAL(int load_hal)
         {
-            bool flag;
-            if (load_hal == 0)
-            {
-                flag = false;
-            }
-            else
-            {
-                flag = true;
-            }
-            this.checkBox_HAL.Checked = flag;
+            this.checkBox_HAL.Checked = load_hal != 0;
             this.m_iLoadHAL = load_hal;
             return 0;
         }
@@ -2814,59 +2654,32 @@ namespace usbtool
 
         public int UpdateUI(int boot_type, int enable)
         {
-            bool flag;
-            bool flag2;
-            if (enable != 0)
-            {
-                flag2 = true;
-                flag = true;
-            }
-            else
-            {
-                flag2 = false;
-                flag = false;
-            }
+            bool enabled = enable != 0;
             switch (boot_type)
             {
                 case 0:
-                    this.radioButton_BootLoader.Checked = flag2;
-                    this.comboBox_BootLoader.Enabled = flag;
-                    this.button_BootLoader.Enabled = flag;
-                    this.checkBox_HAL.Enabled = flag;
+                    this.radioButton_BootLoader.Checked = enabled;
+                    this.comboBox_BootLoader.Enabled = enabled;
+                    this.button_BootLoader.Enabled = enabled;
+                    this.checkBox_HAL.Enabled = enabled;
                     break;
 
                 case 1:
-                    this.radioButton_FirmwaveProgramming.Checked = flag2;
-                    this.comboBox_FirmwaveProgramming.Enabled = flag;
-                    this.button_FirmwaveProgramming.Enabled = flag;
-                    this.checkBox_Verify.Enabled = flag;
+                    this.radioButton_FirmwaveProgramming.Checked = enabled;
+                    this.comboBox_FirmwaveProgramming.Enabled = enabled;
+                    this.button_FirmwaveProgramming.Enabled = enabled;
+                    this.checkBox_Verify.Enabled = enabled;
                     break;
 
                 case 2:
-                    this.radioButton_Kernel.Checked = flag2;
-                    this.comboBox_Kernel.Enabled = flag;
-                    this.button_Kernel.Enabled = flag;
-                    this.checkBox_DSP.Enabled = flag;
+                    this.radioButton_Kernel.Checked = enabled;
+                    this.comboBox_Kernel.Enabled = enabled;
+                    this.button_Kernel.Enabled = enabled;
+                    this.checkBox_DSP.Enabled = enabled;
                     // The DSP path and its Choose button follow the kernel group only while DSP
                     // download is on.
-                    if (flag && (this.m_iDownloadDSP != 0))
-                    {
-                        flag2 = true;
-                    }
-                    else
-                    {
-                        flag2 = false;
-                    }
-                    this.comboBox_DSP.Enabled = flag2;
-                    if (flag && (this.m_iDownloadDSP != 0))
-                    {
-                        flag = true;
-                    }
-                    else
-                    {
-                        flag = false;
-                    }
-                    this.button_DSP.Enabled = flag;
+                    this.comboBox_DSP.Enabled = enabled && (this.m_iDownloadDSP != 0);
+                    this.button_DSP.Enabled = enabled && (this.m_iDownloadDSP != 0);
                     break;
             }
             return 0;
