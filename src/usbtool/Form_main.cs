@@ -2082,31 +2082,31 @@ namespace usbtool
 
         public int SetupBootFile()
         {
-            int num;
+            int ret;
             switch (this.m_iBootType)
             {
                 case 0:
-                    num = this.SetupFile(this.comboBox_BootLoader, 0);
+                    ret = this.SetupFile(this.comboBox_BootLoader, 0);
                     break;
 
                 case 1:
-                    num = this.SetupFile(this.comboBox_FirmwaveProgramming, 1);
+                    ret = this.SetupFile(this.comboBox_FirmwaveProgramming, 1);
                     break;
 
                 case 2:
-                    num = this.SetupFile(this.comboBox_Kernel, 2);
-                    if ((num == 0) && (this.m_iDownloadDSP != 0))
+                    ret = this.SetupFile(this.comboBox_Kernel, 2);
+                    if ((ret == 0) && (this.m_iDownloadDSP != 0))
                     {
-                        num = this.SetupFile(this.comboBox_DSP, 3);
+                        ret = this.SetupFile(this.comboBox_DSP, 3);
                     }
                     break;
 
                 // An unknown boot type returns -1 without touching any file.
                 default:
-                    num = -1;
+                    ret = -1;
                     break;
             }
-            return num;
+            return ret;
         }
 
         /// <summary>
@@ -2192,31 +2192,31 @@ namespace usbtool
 
         public int SetBootType(int boot_type)
         {
-            int num;
-            int num2;
-            int num3 = 0;
-            num2 = 0;
-            num = 0;
+            int kernel;
+            int firmware;
+            int boot_loader = 0;
+            firmware = 0;
+            kernel = 0;
             // Each boot type enables its own control group and disables the other two. An unknown
             // type disables all three.
             this.m_iBootType = boot_type;
             switch (boot_type)
             {
                 case 0:
-                    num3 = 1;
+                    boot_loader = 1;
                     break;
 
                 case 1:
-                    num2 = 1;
+                    firmware = 1;
                     break;
 
                 case 2:
-                    num = 1;
+                    kernel = 1;
                     break;
             }
-            this.UpdateUI(0, num3);
-            this.UpdateUI(1, num2);
-            this.UpdateUI(2, num);
+            this.UpdateUI(0, boot_loader);
+            this.UpdateUI(1, firmware);
+            this.UpdateUI(2, kernel);
             return 0;
         }
 
@@ -2782,8 +2782,8 @@ namespace usbtool
         /// </summary>
         public int UpdateRegistryCombo(int isSave, ComboBox combo, sbyte* str_session)
         {
-            int num3;
-            string filePath = new string(Module1.BRALANIA_Get_Program_Path()).ToString() + @"\" + "setting.ini";
+            int i;
+            string filePath = new string(Module1.BRALANIA_Get_Program_Path()) + @"\" + "setting.ini";
             if (isSave != 0)
             {
                 int count = combo.Items.Count;
@@ -2793,33 +2793,29 @@ namespace usbtool
                 {
                     count = 20;
                 }
-                int num2 = count;
-                this.WriteProfileStringW(new string(str_session).ToString(), "Count", num2.ToString(), filePath);
-                num3 = 0;
-                while (num3 < count)
+                this.WriteProfileStringW(new string(str_session), "Count", count.ToString(), filePath);
+                i = 0;
+                while (i < count)
                 {
-                    int num4 = num3;
-                    this.WriteProfileStringW(new string(str_session).ToString(), num4.ToString(), combo.Items[num3].ToString(), filePath);
-                    num3++;
+                    this.WriteProfileStringW(new string(str_session), i.ToString(), combo.Items[i].ToString(), filePath);
+                    i++;
                 }
             }
             else
             {
                 // A missing Count reads as "0". A non-numeric Count throws FormatException from
                 // int.Parse.
-                int num5 = int.Parse(this.GetProfileStringW(new string(str_session).ToString(), "Count", "0", filePath));
-                num3 = 0;
-                while (num3 < num5)
+                int count = int.Parse(this.GetProfileStringW(new string(str_session), "Count", "0", filePath));
+                i = 0;
+                while (i < count)
                 {
-                    int num6 = num3;
-                    string str3 = new string(str_session).ToString();
-                    string str = this.GetProfileStringW(str3, num6.ToString(), "", filePath);
+                    string str = this.GetProfileStringW(new string(str_session), i.ToString(), "", filePath);
                     // Loaded entries are appended after any items already in the list, and empty
                     // values are kept.
                     combo.Items.Add(str);
-                    num3++;
+                    i++;
                 }
-                if (num5 > 0)
+                if (count > 0)
                 {
                     combo.SelectedIndex = 0;
                 }
@@ -3104,35 +3100,35 @@ namespace usbtool
         /// </summary>
         public int Connect()
         {
-            int num3;
-            int num = Module1.BRALANIA_USB_Init();
-            if (num <= 0)
+            int i;
+            int count = Module1.BRALANIA_USB_Init();
+            if (count <= 0)
             {
                 return -1;
             }
             // The LED window is shown only for two or more boards.
-            if (num > 1)
+            if (count > 1)
             {
-                this.m_dlgLed.SetCount(num);
+                this.m_dlgLed.SetCount(count);
                 this.m_dlgLed.Show();
             }
-            bool flag = false;
-            for (num3 = 0; num3 < 0x20; num3++)
+            bool failed = false;
+            for (i = 0; i < 0x20; i++)
             {
-                if (Module1.BRALANIA_USB_Dev_Valid(num3) != 0)
+                if (Module1.BRALANIA_USB_Dev_Valid(i) != 0)
                 {
-                    if (Module1.BRALANIA_USB_Dev_Get_InitDram(num3) < 0)
+                    if (Module1.BRALANIA_USB_Dev_Get_InitDram(i) < 0)
                     {
-                        this.SetDevState(num3, 2);
-                        flag = true;
+                        this.SetDevState(i, 2);
+                        failed = true;
                     }
                     else
                     {
-                        this.SetDevState(num3, 1);
+                        this.SetDevState(i, 1);
                     }
                 }
             }
-            if (flag)
+            if (failed)
             {
                 this.SetState(2);
                 return 0;
@@ -3314,8 +3310,8 @@ namespace usbtool
             int index = fields[2];
             this.SetDevState(index, 3);
             Module1.BRALANIA_USB_Dev_Bind_Task(index);
-            int num3 = Module1.BRALANIA_USB_Download(index, type, flash_flag);
-            if ((num3 == 0) && (type == _boot_type_t.BOOT_TYPE_FWPROG))
+            int ret = Module1.BRALANIA_USB_Download(index, type, flash_flag);
+            if ((ret == 0) && (type == _boot_type_t.BOOT_TYPE_FWPROG))
             {
                 // The serial number advances as soon as the download succeeds, before the optional
                 // check below. A device that then fails the check still uses up a number.
@@ -3327,7 +3323,7 @@ namespace usbtool
                 // only when 0x4 is also set.
                 if ((flash_flag & 4) != 0)
                 {
-                    num3 = Module1.BRALANIA_USB_Check_FWPROG(index);
+                    ret = Module1.BRALANIA_USB_Check_FWPROG(index);
                     if ((flash_flag & 8) != 0)
                     {
                         sbyte* point = Module1.BRALANIA_Get_FWPROG_Result_String();
@@ -3340,8 +3336,8 @@ namespace usbtool
             }
             // The result is written back into the shared struct before the device state changes,
             // so a reader that sees OK or FAIL also finds the code.
-            fields[3] = num3;
-            dusb_state_t state = (num3 == 0) ? dusb_state_t.DUSB_STATE_OK : dusb_state_t.DUSB_STATE_FAIL;
+            fields[3] = ret;
+            dusb_state_t state = (ret == 0) ? dusb_state_t.DUSB_STATE_OK : dusb_state_t.DUSB_STATE_FAIL;
             this.SetDevState(fields[2], (int) state);
         }
 
@@ -3351,16 +3347,16 @@ namespace usbtool
         /// </summary>
         public int Upload()
         {
-            int num;
+            int ret;
             int index = Module1.BRALANIA_USB_Dev_Get_First_Index();
             if (index < 0)
             {
                 return index;
             }
-            num = Module1.BRALANIA_USB_BLD_First(index);
-            if (num != 0)
+            ret = Module1.BRALANIA_USB_BLD_First(index);
+            if (ret != 0)
             {
-                return num;
+                return ret;
             }
             switch (this.m_iUploadType)
             {
@@ -3368,7 +3364,7 @@ namespace usbtool
                 // PTB save fills it in.
                 case 0:
                     *Module1.Get_Version_Msg() = 0;
-                    num = Module1.BRALANIA_Save_PTB(index);
+                    ret = Module1.BRALANIA_Save_PTB(index);
                     if (*Module1.Get_Version_Msg() != 0)
                     {
                         MessageBox.Show(null, new string(Module1.Get_Version_Msg()), new string(Module1.BRALANIA_Get_Version_Type()), MessageBoxButtons.OK);
@@ -3376,14 +3372,14 @@ namespace usbtool
                     break;
 
                 case 1:
-                    num = this.SetupFile(this.comboBox_FWSAVE, 4);
-                    if (num == 0)
+                    ret = this.SetupFile(this.comboBox_FWSAVE, 4);
+                    if (ret == 0)
                     {
-                        num = Module1.BRALANIA_Save_Kernel(index);
+                        ret = Module1.BRALANIA_Save_Kernel(index);
                     }
                     break;
             }
-            return num;
+            return ret;
         }
 
         /// <summary>
@@ -3397,20 +3393,20 @@ namespace usbtool
             {
                 return index;
             }
-            int num = Module1.BRALANIA_USB_BLD_First(index);
-            if ((num == 0) && (this.m_iWriteWithEthernet != 0))
+            int ret = Module1.BRALANIA_USB_BLD_First(index);
+            if ((ret == 0) && (this.m_iWriteWithEthernet != 0))
             {
-                num = this.WriteMACSlot(index, 0, this.textBox_Ethernet_Input, this.radioButton_Ethernet_File, this.numericUpDown_Ethernet);
+                ret = this.WriteMACSlot(index, 0, this.textBox_Ethernet_Input, this.radioButton_Ethernet_File, this.numericUpDown_Ethernet);
             }
-            if ((num == 0) && (this.m_iWriteWithWIFI != 0))
+            if ((ret == 0) && (this.m_iWriteWithWIFI != 0))
             {
-                num = this.WriteMACSlot(index, 1, this.textBox_WIFI_Input, this.radioButton_WIFI_File, this.numericUpDown_WIFI);
+                ret = this.WriteMACSlot(index, 1, this.textBox_WIFI_Input, this.radioButton_WIFI_File, this.numericUpDown_WIFI);
             }
-            if ((num == 0) && (this.m_iWriteWithUSBEthernet != 0))
+            if ((ret == 0) && (this.m_iWriteWithUSBEthernet != 0))
             {
-                num = this.WriteMACSlot(index, 2, this.textBox_USBEthernet_Input, this.radioButton_USBEthernet_File, this.numericUpDown_USBEthernet);
+                ret = this.WriteMACSlot(index, 2, this.textBox_USBEthernet_Input, this.radioButton_USBEthernet_File, this.numericUpDown_USBEthernet);
             }
-            return num;
+            return ret;
         }
 
         /// <summary>
@@ -3423,20 +3419,20 @@ namespace usbtool
             {
                 return index;
             }
-            int num = Module1.BRALANIA_USB_BLD_First(index);
-            if ((num == 0) && (this.m_iWriteWithEthernet != 0))
+            int ret = Module1.BRALANIA_USB_BLD_First(index);
+            if ((ret == 0) && (this.m_iWriteWithEthernet != 0))
             {
-                num = this.ReadMACSlot(index, 0, this.textBox_Ethernet_Input);
+                ret = this.ReadMACSlot(index, 0, this.textBox_Ethernet_Input);
             }
-            if ((num == 0) && (this.m_iWriteWithWIFI != 0))
+            if ((ret == 0) && (this.m_iWriteWithWIFI != 0))
             {
-                num = this.ReadMACSlot(index, 1, this.textBox_WIFI_Input);
+                ret = this.ReadMACSlot(index, 1, this.textBox_WIFI_Input);
             }
-            if ((num == 0) && (this.m_iWriteWithUSBEthernet != 0))
+            if ((ret == 0) && (this.m_iWriteWithUSBEthernet != 0))
             {
-                num = this.ReadMACSlot(index, 2, this.textBox_USBEthernet_Input);
+                ret = this.ReadMACSlot(index, 2, this.textBox_USBEthernet_Input);
             }
-            return num;
+            return ret;
         }
 
         /// <summary>
@@ -3457,12 +3453,12 @@ namespace usbtool
                 }
             }
             uint address = Module1.BRALANIA_MAC_ADDRESS + (uint) (slot * 8);
-            int num = Module1.BRALANIA_USB_Memory_Write(index, address, BitConverter.ToUInt32(mac, 0));
-            if (num == 0)
+            int ret = Module1.BRALANIA_USB_Memory_Write(index, address, BitConverter.ToUInt32(mac, 0));
+            if (ret == 0)
             {
-                num = Module1.BRALANIA_USB_Memory_Write(index, address + 4, BitConverter.ToUInt32(mac, 4));
+                ret = Module1.BRALANIA_USB_Memory_Write(index, address + 4, BitConverter.ToUInt32(mac, 4));
             }
-            if (num == 0)
+            if (ret == 0)
             {
                 Module1.BRALANIA_Log(Module1.BRALANIA_LOG_INFO, string.Format("MAC {0} written at 0x{1:X8}", text, address));
                 if (file.Checked && (this.GetNumericUpDown(updown) < updown.Maximum))
@@ -3470,7 +3466,7 @@ namespace usbtool
                     this.SetNumericUpDown(updown, this.GetNumericUpDown(updown) + 1);
                 }
             }
-            return num;
+            return ret;
         }
 
         private int ReadMACSlot(int index, int slot, TextBox input)
@@ -3960,21 +3956,21 @@ namespace usbtool
         /// </summary>
         private void Adjust_comboBox(ComboBox senderComboBox)
         {
-            int num3;
-            int num = senderComboBox.DropDownWidth;
+            int i;
+            int width = senderComboBox.DropDownWidth;
             Font font = senderComboBox.Font;
             Graphics graphics = senderComboBox.CreateGraphics();
             int vert_scroll_width = (senderComboBox.Items.Count > senderComboBox.MaxDropDownItems) ? SystemInformation.VerticalScrollBarWidth : 0;
-            for (num3 = 0; num3 < senderComboBox.Items.Count; num3++)
+            for (i = 0; i < senderComboBox.Items.Count; i++)
             {
-                int num4 = (int) graphics.MeasureString(senderComboBox.Items[num3].ToString(), font).Width + vert_scroll_width;
-                if (num < num4)
+                int item_width = (int) graphics.MeasureString(senderComboBox.Items[i].ToString(), font).Width + vert_scroll_width;
+                if (width < item_width)
                 {
-                    num = num4;
+                    width = item_width;
                 }
             }
             graphics.Dispose();
-            senderComboBox.DropDownWidth = num;
+            senderComboBox.DropDownWidth = width;
         }
 
         private void comboBox_BootLoader_DragDrop(object sender, DragEventArgs e)
