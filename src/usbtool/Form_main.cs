@@ -409,7 +409,7 @@ namespace usbtool
             {
                 try
                 {
-                    this.Dispose_shim();
+                    this.DisposeComponents();
                 }
                 finally
                 {
@@ -422,7 +422,7 @@ namespace usbtool
             }
         }
 
-        private void Dispose_shim()
+        private void DisposeComponents()
         {
             if (this.components != null)
             {
