@@ -2332,24 +2332,24 @@ namespace usbtool
         /// </summary>
         public uint GetPattern()
         {
-            uint num;
+            uint pattern;
             if (this.m_iRandom != 0)
             {
                 // The seed is the time in whole seconds. Two calls within the same second give the
                 // same pattern.
                 Module1.srand((uint) Module1._time64(null));
-                uint num2 = (uint) (Module1.rand() & 0xff);
+                uint first = (uint) (Module1.rand() & 0xff);
                 // The second rand() value is not masked, but its bits above 7 are shifted past bit
                 // 31 and lost. For rand() results 0x11, 0x22, 0x33, 0x44 in call order, the
                 // pattern is 0x22113344.
-                uint num3 = ((uint) (Module1.rand() << 8) | num2) << 8;
-                uint num4 = ((uint) (Module1.rand() & 0xff) | num3) << 8;
-                num = (uint) (Module1.rand() & 0xff) | num4;
-                this.SetEditValue(this.textBox_Random, num);
-                return num;
+                uint first_two = ((uint) (Module1.rand() << 8) | first) << 8;
+                uint first_three = ((uint) (Module1.rand() & 0xff) | first_two) << 8;
+                pattern = (uint) (Module1.rand() & 0xff) | first_three;
+                this.SetEditValue(this.textBox_Random, pattern);
+                return pattern;
             }
-            num = this.GetEditValue(this.textBox_Random);
-            return num;
+            pattern = this.GetEditValue(this.textBox_Random);
+            return pattern;
         }
 
         public uint GetIncrement()
@@ -2558,10 +2558,10 @@ namespace usbtool
 
         public void SetFileInfo(sbyte* code, sbyte* memd, sbyte* sub1, sbyte* data)
         {
-            this.textBox_Code.Text = new string(code).ToString();
-            this.textBox_Memd.Text = new string(memd).ToString();
-            this.textBox_Sub1.Text = new string(sub1).ToString();
-            this.textBox_Data.Text = new string(data).ToString();
+            this.textBox_Code.Text = new string(code);
+            this.textBox_Memd.Text = new string(memd);
+            this.textBox_Sub1.Text = new string(sub1);
+            this.textBox_Data.Text = new string(data);
         }
 
         public char* GetProgramVersion()
@@ -2592,7 +2592,7 @@ namespace usbtool
             }
             *lastSeparator = 0;
             Module1.BRALANIA_Set_Program_Path(this.m_szProgramPath);
-            Directory.SetCurrentDirectory(new string(this.m_szProgramPath).ToString());
+            Directory.SetCurrentDirectory(new string(this.m_szProgramPath));
             return 0;
         }
 
@@ -3329,7 +3329,7 @@ namespace usbtool
                         sbyte* point = Module1.BRALANIA_Get_FWPROG_Result_String();
                         if (point != null)
                         {
-                            this.ShowMsg(new string(point).ToString());
+                            this.ShowMsg(new string(point));
                         }
                     }
                 }
@@ -3780,7 +3780,7 @@ namespace usbtool
             // the form loads.
             if (Module1.auto_download)
             {
-                this.SetFirmwaveProgrammingPath(new string(Module1.auto_download_path).ToString());
+                this.SetFirmwaveProgrammingPath(new string(Module1.auto_download_path));
                 if (this.ReConnect() == 0)
                 {
                     this.StartDownload();
