@@ -1246,14 +1246,7 @@ internal unsafe partial class Module1
     var names = elf->names;
     if (names != null)
     {
-      var data = names->data;
-      if (data != null)
-      {
-        free(data);
-      }
-
-      names->data = null;
-      free(names);
+      bralania_elf_unload_section(names);
       elf->names = null;
     }
 
